@@ -1,0 +1,64 @@
+using System;
+using Boo.Lang.Runtime;
+using UnityEngine;
+
+[Serializable]
+[AddComponentMenu("Camera-Control/Mouse Orbit")]
+public class RotateCamera : MonoBehaviour
+{
+	public Transform target;
+	public float distance;
+	public float xSpeed;
+	public bool rightclicked;
+	private float yPos;
+	private float x;
+	
+	public RotateCamera()
+	{
+		this.distance = 5f;
+		this.xSpeed = 125f;
+		this.yPos = 3f;
+	}
+	
+	public virtual void Start()
+	{
+		Vector3 angles = this.transform.eulerAngles;
+		this.x = angles.y;
+	}
+	
+	public virtual void Update()
+	{
+		if (Input.GetMouseButtonDown(1)) {
+			this.rightclicked = true;
+		}
+		if (Input.GetMouseButtonUp(1)) {
+			this.rightclicked = false;
+		}
+	}
+	
+	public virtual void UpdateTarget()
+	{
+		this.target = GameObject.FindGameObjectWithTag("Build").transform;
+	}
+	
+	public virtual void MoveUp()
+	{
+	}
+	
+	public virtual void LateUpdate()
+	{
+		bool t = true;
+		// The orbit runs only while the right button is held and a target exists.
+		if ((bool)this.target && this.rightclicked == t) {
+			this.x += Input.GetAxis("Mouse X") * this.xSpeed * this.distance * 0.02f;
+			print((object)RuntimeServices.op_Addition("x is: ", (object)this.x));
+			Quaternion rotation = Quaternion.Euler(30, this.x, 0);
+			// The camera sits behind the target by distance plus 2, offset 0.5 sideways; its
+			// height is then forced to yPos.
+			Vector3 position = ((Vector3)(rotation * new Vector3(0.5f, this.yPos, -2 - (float)this.distance)));
+			position.y = this.yPos;
+			this.transform.rotation = ((Quaternion)rotation);
+			this.transform.position = ((Vector3)position);
+		}
+	}
+}
