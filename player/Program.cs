@@ -91,10 +91,13 @@ public static class Program
 			case "touch": Touches(w); break;
 			case "key": Input.SetKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1], true)); Frames(1); break;
 			case "send":
-				Named(w[1]).SendMessage(w[2], w.Length < 4 ? null : int.TryParse(w[3], out var n) ? n : (object)w[3]);
+				var arg = w.Length < 4 ? null : int.TryParse(w[3], out var n) ? n : (object)w[3];
+				var target = Named(w[1]);
+				if (!w[2].Contains('.')) target.SendMessage(w[2], arg);
+				else Host.Send((MonoBehaviour)target.GetComponent(w[2].Split('.')[0]), w[2].Split('.')[1], arg);
 				break;
 			case "dump": Dump(w.Length > 1 ? w[1] : null); break;
-			case "inspect": Inspect(Named(w[1])); break;
+			case "inspect": Inspect(Host.SceneObjects().OrderBy(g => !g.activeInHierarchy).FirstOrDefault(g => Is(g, w[1])) ?? Named(w[1])); break;
 			case "prefs":
 				foreach (var p in PlayerPrefs.All.Where(p => w.Length < 2 || p.Key.StartsWith(w[1])))
 					output.WriteLine(p.Key + " = " + Convert.ToString(p.Value, CultureInfo.InvariantCulture));
@@ -129,17 +132,15 @@ public static class Program
 	}
 
 	/// <summary>The active object of that name; "Parent/Child" names a child of a named parent.</summary>
-	static GameObject Named(string path)
+	static GameObject Named(string path) => Host.LiveObjects().FirstOrDefault(g => Is(g, path)) ?? throw new ArgumentException("no active object " + path);
+
+	static bool Is(GameObject g, string path)
 	{
 		var names = path.Split('/');
-		var found = Host.LiveObjects().FirstOrDefault(g =>
-		{
-			var t = g.transform;
-			for (int i = names.Length - 1; i >= 0; i--, t = t.parent)
-				if (t == null || t.name != names[i]) return false;
-			return true;
-		});
-		return found ?? throw new ArgumentException("no active object " + path);
+		var t = g.transform;
+		for (int i = names.Length - 1; i >= 0; i--, t = t.parent)
+			if (t == null || t.name != names[i]) return false;
+		return true;
 	}
 
 	static Vector3 Centre(GameObject g)
@@ -153,15 +154,17 @@ public static class Program
 	{
 		foreach (var g in Host.LiveObjects())
 		{
-			if (which != null && (which.StartsWith("tag:") ? g.tag != which.Substring(4) : g.name != which)) continue;
+			if (which != null && (which.StartsWith("tag:") ? g.tag != which.Substring(4) : !Is(g, which))) continue;
 			var line = g.name + " [" + g.tag + "] pos " + g.transform.position + " scale " + g.transform.localScale;
 			var gui = g.GetComponent<GUITexture>();
 			var r = g.GetComponent<Renderer>();
 			if (gui != null && gui.enabled) line += " screen " + gui.GetScreenRect();
 			else if (r != null && r.enabled && Camera.main != null)
 			{
-				Vector3 a = Camera.main.WorldToScreenPoint(r.bounds.min), b = Camera.main.WorldToScreenPoint(r.bounds.max);
-				line += " screen " + new Rect(Math.Min(a.x, b.x), Math.Min(a.y, b.y), Math.Abs(b.x - a.x), Math.Abs(b.y - a.y));
+				Bounds b = r.bounds;
+				var corners = Enumerable.Range(0, 8).Select(i => Camera.main.WorldToScreenPoint(new Vector3((i & 1) == 0 ? b.min.x : b.max.x, (i & 2) == 0 ? b.min.y : b.max.y, (i & 4) == 0 ? b.min.z : b.max.z))).ToList();
+				float x0 = corners.Min(c => c.x), y0 = corners.Min(c => c.y);
+				line += " screen " + new Rect(x0, y0, corners.Max(c => c.x) - x0, corners.Max(c => c.y) - y0);
 			}
 			output.WriteLine(line);
 		}
@@ -177,7 +180,7 @@ public static class Program
 					if (f.Name.Contains("<") || t == typeof(Component)) continue;
 					var v = f.GetValue(c);
 					var text = v is System.Collections.IDictionary d ? string.Join(", ", d.Keys.Cast<object>().Select(k => k + "=" + d[k]))
-						: v is Array a ? string.Join(", ", a.Cast<object>()) : Convert.ToString(v, CultureInfo.InvariantCulture);
+						: v is System.Collections.IList l ? string.Join(", ", l.Cast<object>()) : Convert.ToString(v, CultureInfo.InvariantCulture);
 					output.WriteLine("  " + c.GetType().Name + "." + f.Name + " = " + text);
 				}
 	}

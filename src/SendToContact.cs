@@ -23,6 +23,7 @@ public class SendToContact : MonoBehaviour {
 			// Enabling the gate's collider brings up the parental gate, and the help and review
 			// buttons are turned off so only one gated action is pending.
 			arm.GetComponent<BoxCollider>().enabled = true;
+			pGate.activateGate();
 			help.isHep = false;
 			rev.isRev = false;
 			isCon = false;

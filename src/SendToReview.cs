@@ -23,6 +23,7 @@ public class SendToReview : MonoBehaviour {
 			// This opens the parental gate and turns off the help and contact buttons so they
 			// cannot start a second gated action.
 			arm.GetComponent<BoxCollider>().enabled = true;
+			pGate.activateGate();
 			help.isHep = false;
 			isRev = false;
 			con.isCon = false;

@@ -29,6 +29,7 @@ public class closeGate : MonoBehaviour {
 	/// </summary>
 	public virtual void  OnMouseUp (){
 		pGate.isTouchy=false;
+		pGate.deactivateGate();
 		((BoxCollider) this.GetComponent (typeof(BoxCollider))).enabled=false;
 		((SpriteRenderer) transform.parent.gameObject.GetComponent(typeof(SpriteRenderer))).enabled=false;
 		((BoxCollider) arm.GetComponent(typeof(BoxCollider))).enabled=false;

@@ -63,6 +63,8 @@ namespace UnityEngine
 
 		/// <summary>The scene's active objects in creation order.</summary>
 		public static IEnumerable<GameObject> LiveObjects() => Live();
+		/// <summary>The scene's objects, inactive ones too, in creation order.</summary>
+		public static IEnumerable<GameObject> SceneObjects() => objects.Where(g => !g.destroyed);
 		internal static IEnumerable<GameObject> Live() => objects.Where(g => !g.destroyed && g.activeInHierarchy);
 
 		static List<GameObject> Descendants(GameObject go)
@@ -172,6 +174,9 @@ namespace UnityEngine
 				m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).FirstOrDefault(x => x.Name == name);
 			return methods[(type, name)] = m;
 		}
+
+		/// <summary>What a UI event wired to one script does: calls that script's method.</summary>
+		public static void Send(MonoBehaviour mb, string methodName, object value) => Call(mb, methodName, value == null ? Array.Empty<object>() : new[] { value }, true);
 
 		/// <summary>Calls a script method by name; an exception is logged, as Unity does, and the frame goes on.</summary>
 		internal static object Call(MonoBehaviour mb, string name, object[] args, bool startIfCoroutine)
