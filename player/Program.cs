@@ -96,8 +96,8 @@ public static class Program
 				if (!w[2].Contains('.')) target.SendMessage(w[2], arg);
 				else Host.Send((MonoBehaviour)target.GetComponent(w[2].Split('.')[0]), w[2].Split('.')[1], arg);
 				break;
-			case "dump": Dump(w.Length > 1 ? w[1] : null); break;
-			case "inspect": Inspect(Host.SceneObjects().OrderBy(g => !g.activeInHierarchy).FirstOrDefault(g => Is(g, w[1])) ?? Named(w[1])); break;
+			case "dump": Dump(w.Length > 1 ? string.Join(" ", w.Skip(1)) : null); break;
+			case "inspect": Inspect(Host.SceneObjects().OrderBy(g => !g.activeInHierarchy).FirstOrDefault(g => Is(g, string.Join(" ", w.Skip(1)))) ?? Named(string.Join(" ", w.Skip(1)))); break;
 			case "prefs":
 				foreach (var p in PlayerPrefs.All.Where(p => w.Length < 2 || p.Key.StartsWith(w[1])))
 					output.WriteLine(p.Key + " = " + Convert.ToString(p.Value, CultureInfo.InvariantCulture));

@@ -172,7 +172,7 @@ public static class Scenes
 
 	static void Test()
 	{
-		var cam = Camera("Main Camera", "MainCamera", new Vector3(-150, 150, -400), 4, 0);
+		var cam = Camera("Main Camera", "MainCamera", new Vector3(-136, 136, -365), 4, 0);
 		cam.transform.LookAt(Vector3.zero);
 		cam.AddComponent<ApplyScreenTexture>();
 		Camera("Background Camera", null, new Vector3(0, 0, -10), 5, -1).GetComponent<Camera>().backgroundColor = new Color(0.19215687f, 0.3019608f, 0.4745098f, 1f);

@@ -48,10 +48,10 @@ public class PinchZoom : MonoBehaviour {
 	void  Update (){
 		if (Input.touchCount > 1 && Input.touchCount < 3 && (!global.isPanning && !global.isRotating)) {
             if (Input.GetTouch(0).phase == TouchPhase.Began || Input.GetTouch(1).phase == TouchPhase.Began 
-                || Input.GetTouch(0).phase == TouchPhase.Moved || Input.GetTouch(1).phase == TouchPhase.Moved){
+                || Input.GetTouch(0).phase == TouchPhase.Stationary || Input.GetTouch(1).phase == TouchPhase.Stationary){
 
-                // Whenever either finger begins or moves, touchDist is re-based from normalized
-                // positions, so a pinch compares against the previous frame.
+                // Whenever either finger begins or rests, touchDist is re-based from normalized
+                // positions; while both move, a pinch compares against the previous frame.
                 mouseOrigin = Input.mousePosition;
                 
                 Vector2 vStart0 = Input.GetTouch(0).position;

@@ -298,6 +298,7 @@ public class SaveGameToSlot : MonoBehaviour
 	{
 		yield return new WaitForEndOfFrame();
 		rotator = true;
+		StartCoroutine(loadAnim());
 		bool moveback = true;
 		float temp = ((Camera)GameObject.FindWithTag("MainCamera").GetComponent(typeof(Camera))).orthographicSize;
 		float storeRotation = blockParent.transform.rotation.y;
