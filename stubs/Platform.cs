@@ -62,7 +62,6 @@ namespace UnityEngine
 		{
 			lastButtons = (bool[])buttons.Clone();
 			lastMouse = mouse;
-			touchList = new Touch[0];
 			keys.Clear();
 		}
 
