@@ -19,6 +19,7 @@ public static class Program
 	{
 		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		Program.output = output;
+		lastTouches = new Vector2[0];
 		int width = 1600, height = 900;
 		string data = Path.GetFullPath("data");
 		bool offline = false;

@@ -131,6 +131,5 @@ public static class ScreenshotManager
 public class RotatableGuiItem : MonoBehaviour
 {
 	public float angle;
-	public float speed = 180;
-	public virtual void Update() => angle += speed * Time.deltaTime;
+	public virtual void Update() => angle += 180 * Time.deltaTime;
 }
