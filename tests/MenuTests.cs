@@ -67,6 +67,7 @@ public class MenuTests
 		Assert.Equal("1/2", p.Field("PageCounter", "Text.text"));
 	}
 
+	/// <summary>A tap opens the tile's slot; a finger held on a tile while the device turns moves the row under it, and the release opens nothing.</summary>
 	[Fact]
 	public void TappingATileOpensItsSlotAndTheAutosaveTileWaitsTwoSeconds()
 	{
@@ -74,6 +75,15 @@ public class MenuTests
 		{
 			Assert.Contains("Current Slot = 3", p.Do("wait 5\ntap MenuSlots/3\nwait 1\nprefs Current"));
 			Assert.Contains("GlobalVariables", p.Do("dump GlobalVariables"));
+		}
+		using (var held = new Play(null, Offline))
+		{
+			var r = Regex.Match(held.Do("wait 5\ndump MenuSlots/2"), @"screen \(x:(\d+), y:(\d+), w:(\d+), h:(\d+)\)").Groups;
+			var centre = new UnityEngine.Vector3(int.Parse(r[1].Value) + int.Parse(r[3].Value) / 2, int.Parse(r[2].Value) + int.Parse(r[4].Value) / 2, 0);
+			UnityEngine.Input.SetMouse(centre, 0, true);
+			held.Do("frames 1\nscreen 900 1600\nwait 0.5");
+			UnityEngine.Input.SetMouse(centre, 0, false);
+			Assert.DoesNotContain("GlobalVariables", held.Do("frames 1\nwait 1\ndump GlobalVariables"));
 		}
 		using var q = new Play(null, Offline);
 		Assert.DoesNotContain("GlobalVariables", q.Do("wait 4.5\nsend AutoSave MouseUp\nwait 1\ndump GlobalVariables"));
