@@ -215,7 +215,6 @@ namespace UnityEngine
 					result[j * w + i] = Pixels[Math.Clamp(y + j, 0, height - 1) * width + Math.Clamp(x + i, 0, width - 1)];
 			return result;
 		}
-		public Color GetPixel(int x, int y) => Pixels[Math.Clamp(y, 0, height - 1) * width + Math.Clamp(x, 0, width - 1)];
 		public void SetPixels(Color[] colors) { if (colors.Length == width * height) pixels = (Color[])colors.Clone(); }
 		public bool Resize(int w, int h) { width = w; height = h; pixels = null; return true; }
 		public void Apply() { }
