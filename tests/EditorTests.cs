@@ -8,25 +8,16 @@ using Xunit;
 /// <summary>Jobs 14 to 27: the editor scene.</summary>
 public class EditorTests
 {
-	/// <summary>The editor on a built-in tile, its tutorial skipped.</summary>
-	static Play Open(int tile = 2, string data = null)
-	{
-		var p = new Play(data, "--offline");
-		p.Do("wait 5\ntap MenuSlots/" + tile + "\nwait 1\ntap skipButton\nwait 3");
-		return p;
-	}
+	static Play Open(int tile = 2) => Play.Editor(tile, "--offline");
 
-	static float[] Numbers(string text, string after) =>
-		Regex.Match(text, Regex.Escape(after) + @" \(([-\d.]+), ([-\d.]+), ([-\d.]+)").Groups.Cast<Group>().Skip(1).Select(g => float.Parse(g.Value, CultureInfo.InvariantCulture)).ToArray();
-
-	static string[] Cubes(Play p) => p.Do("dump tag:Cube").Split('\n').Where(l => l.Contains("[Cube]")).ToArray();
+	static float[] Numbers(string dump, string after) => Play.Numbers(dump, after);
 
 	[Fact]
 	public void OpeningASlotRebuildsItsCubesZoomAndStickersAndAnEmptySlotGivesOneRedCube()
 	{
 		using (var p = Open(3))
 		{
-			var cubes = Cubes(p);
+			var cubes = p.Cubes();
 			Assert.Equal(4, cubes.Length);
 			Assert.Contains(cubes, c => c.Contains("pos (0.00, 1.50, 0.00)"));
 			Assert.Equal("CUBES: 4", p.Field("CubeCount", "Text.text"));
@@ -38,7 +29,7 @@ public class EditorTests
 		}
 		using var empty = new Play(null, "--offline");
 		empty.Do("wait 7\nsend AutoSave MouseUp\nwait 1\ntap skipButton\nwait 2");
-		Assert.Single(Cubes(empty));
+		Assert.Single(empty.Cubes());
 		Assert.Equal("Red", empty.Field("Cube", "ColorUVMap.color"));
 	}
 
@@ -52,13 +43,13 @@ public class EditorTests
 			Assert.Contains("skipButton", start);
 			Assert.DoesNotContain("6_Red", start);
 			p.Do("wait 3");
-			Assert.Equal(2, Cubes(p).Length);
+			Assert.Equal(2, p.Cubes().Length);
 			var end = p.Do("wait 10\ndump MenuButton\ndump skipButton\ndump 6_Red\ndump Finger(Clone)");
 			Assert.Contains("MenuButton", end);
 			Assert.DoesNotContain("skipButton", end);
 			Assert.Contains("6_Red", end);
 			Assert.DoesNotContain("Finger", end);
-			Assert.Equal(3, Cubes(p).Length);
+			Assert.Equal(3, p.Cubes().Length);
 		}
 		using var skip = new Play(null, "--offline");
 		var skipped = skip.Do("wait 5\ntap MenuSlots/2\nwait 1\ntap skipButton\nwait 1\ndump MenuButton\ndump Finger(Clone)");
@@ -73,7 +64,7 @@ public class EditorTests
 		using var p = Open();
 		Assert.Contains("Add_Glow", p.Do("tap 11_Blue\nframes 2\ntap Cube\nframes 2\ndump tag:Glow"));
 		p.Do("wait 0.5");
-		var cubes = Cubes(p);
+		var cubes = p.Cubes();
 		Assert.Equal(4, cubes.Length);
 		Assert.Contains(cubes, c => c.Contains("pos (0.00, -0.50, -1.00)"));
 		Assert.DoesNotContain("Add_Glow", p.Do("dump tag:Glow"));
@@ -89,9 +80,9 @@ public class EditorTests
 		Assert.Equal("2", p.Field("Main Camera", "Camera.orthographicSize"));
 		for (int i = 0; i < 21; i++)
 		{
-			var top = Cubes(p).OrderBy(c => Numbers(c, "pos")[1]).Last();
-			var r = Regex.Match(top, @"screen \(x:([-\d]+), y:([-\d]+), w:(\d+), h:(\d+)\)").Groups.Cast<Group>().Skip(1).Select(g => float.Parse(g.Value)).ToArray();
-			p.Do(string.Format(CultureInfo.InvariantCulture, "click {0} {1}\nwait 1.5", (r[0] + r[2] / 2) / 1600, (r[1] + r[3] / 2) / 900));
+			var top = p.Cubes().OrderBy(c => Numbers(c, "pos")[1]).Last();
+			var centre = Play.ScreenCentre(top);
+			p.Do(string.Format(CultureInfo.InvariantCulture, "click {0} {1}\nwait 1.5", centre.x / 1600, centre.y / 900));
 		}
 		Assert.True(Numbers(p.Do("dump Light"), "pos")[1] > 25);
 		Assert.True(float.Parse(p.Field("Main Camera", "Camera.orthographicSize"), CultureInfo.InvariantCulture) > 2);
@@ -104,14 +95,14 @@ public class EditorTests
 		using (var p = Open())
 		{
 			p.Do("tap Cube\nframes 1\ntap Cube\nwait 1");
-			Assert.Equal(2, Cubes(p).Length);
+			Assert.Equal(2, p.Cubes().Length);
 			Assert.Equal("1", p.Field("Explosion", "ParticleSystem.playCount"));
 			Assert.Equal("CUBES: 2", p.Field("CubeCount", "Text.text"));
 		}
 		using var last = Open(1);
 		Assert.Contains("Glow", last.Do("tap Cube\nframes 1\ntap Cube\nframes 3\ndump tag:Glow"));
 		Assert.DoesNotContain("Glow", last.Do("wait 1\ndump tag:Glow"));
-		Assert.Single(Cubes(last));
+		Assert.Single(last.Cubes());
 		Assert.Equal("0", last.Field("Explosion", "ParticleSystem.playCount"));
 	}
 
@@ -124,7 +115,7 @@ public class EditorTests
 			p.Do("tap 2_Sticker\nframes 2");
 			Assert.Equal("s2", p.Field("GlobalVariables", "GlobalVariables.currentColor"));
 			p.Do("tap Cube\nwait 1");
-			Assert.Equal(3, Cubes(p).Length);
+			Assert.Equal(3, p.Cubes().Length);
 			Assert.Contains("8 Stickers = 16.16,16.16,2.16;", p.Do("tap SaveButton\nwait 6\nprefs 8 Stickers"));
 			data = p.Data;
 		}
@@ -174,11 +165,11 @@ public class EditorTests
 		p.Do("tap NewButton\nwait 1");
 		Assert.Equal("New build?", p.Field("DestroyIcon", "GUITexture.texture"));
 		p.Do("tap CancelButton\nwait 1");
-		Assert.Equal(4, Cubes(p).Length);
+		Assert.Equal(4, p.Cubes().Length);
 		p.Do("tap NewButton\nwait 1\ntap ConfirmButton\nframes 9");
-		Assert.DoesNotContain(Cubes(p), c => c.Contains("pos (0.00, 1.50, 0.00)"));
+		Assert.DoesNotContain(p.Cubes(), c => c.Contains("pos (0.00, 1.50, 0.00)"));
 		p.Do("wait 1.5");
-		Assert.Equal(new[] { "pos (0.00, -0.50, 0.00)" }, Cubes(p).Select(c => Regex.Match(c, @"pos \([^)]*\)").Value));
+		Assert.Equal(new[] { "pos (0.00, -0.50, 0.00)" }, p.Cubes().Select(c => Regex.Match(c, @"pos \([^)]*\)").Value));
 		Assert.Equal("4", p.Field("Main Camera", "Camera.orthographicSize"));
 		Assert.Equal("20", p.Field("GlobalVariables", "GlobalVariables.maxCamSize"));
 		Assert.Equal(20f, Numbers(p.Do("dump Light"), "pos")[1]);
@@ -189,9 +180,9 @@ public class EditorTests
 	{
 		using var p = Open();
 		p.Do("tap PlaybackMode\nframes 3");
-		Assert.DoesNotContain(Cubes(p), c => c.Contains("screen"));
+		Assert.DoesNotContain(p.Cubes(), c => c.Contains("screen"));
 		p.Do("wait 1");
-		Assert.All(Cubes(p), c => Assert.Contains("screen", c));
+		Assert.All(p.Cubes(), c => Assert.Contains("screen", c));
 		Assert.NotEqual("(0.00, 0.00, 0.00)", p.Field("Build", "Transform.m_LocalRotation"));
 		p.Do("click 0.7 0.7\nframes 2");
 		Assert.Equal("False", p.Field("PlaybackMode", "PlaybackMode.playbackOn"));

@@ -6,7 +6,7 @@ public class MenuTests
 {
 	const string Offline = "--offline";
 
-	static float X(string dump) => float.Parse(Regex.Match(dump, @"pos \(([-\d.]+),").Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture);
+	static float X(string dump) => Play.Numbers(dump, "pos")[0];
 
 	[Fact]
 	public void SplashShowsTheSecondLogoAfterTwoSecondsThenTheMenu()
@@ -78,8 +78,7 @@ public class MenuTests
 		}
 		using (var held = new Play(null, Offline))
 		{
-			var r = Regex.Match(held.Do("wait 5\ndump MenuSlots/2"), @"screen \(x:(\d+), y:(\d+), w:(\d+), h:(\d+)\)").Groups;
-			var centre = new UnityEngine.Vector3(int.Parse(r[1].Value) + int.Parse(r[3].Value) / 2, int.Parse(r[2].Value) + int.Parse(r[4].Value) / 2, 0);
+			var centre = Play.ScreenCentre(held.Do("wait 5\ndump MenuSlots/2"));
 			UnityEngine.Input.SetMouse(centre, 0, true);
 			held.Do("frames 1\nscreen 900 1600\nwait 0.5");
 			UnityEngine.Input.SetMouse(centre, 0, false);

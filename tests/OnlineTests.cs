@@ -4,18 +4,10 @@ using Xunit;
 /// <summary>Jobs 9, 10 and 23 with the web stand-in up: shared builds, banners and uploads.</summary>
 public class OnlineTests
 {
-	/// <summary>The editor on built-in slot 2, its tutorial skipped, with the web stand-in up.</summary>
-	static Play Editor()
-	{
-		var p = new Play();
-		p.Do("wait 5\ntap MenuSlots/2\nwait 1\ntap skipButton\nwait 3");
-		return p;
-	}
-
 	[Fact]
 	public void SavingWithTheServerUpFetchesAPlayerNameAndUploadsTheBuild()
 	{
-		using var p = Editor();
+		using var p = Play.Editor();
 		Assert.Contains("LinkToConnect = http://127.0.0.1:", p.Do("prefs LinkToConnect"));
 		p.Do("tap SaveButton\nwait 6");
 		Assert.Equal("Player1", p.Field("uName", "Text.text"));
@@ -27,7 +19,7 @@ public class OnlineTests
 	[Fact]
 	public void SharedBuildsArePagedShowTheirPlayerAndOpenInTheEditor()
 	{
-		using var p = Editor();
+		using var p = Play.Editor();
 		p.Do(string.Concat(Enumerable.Repeat("tap SaveButton\nwait 6\n", 7)) + "tap MenuButton\nwait 5\nsend TabBar TabSelect 2\nwait 2");
 		Assert.Equal("1/2", p.Field("WebPageCounter", "Text.text"));
 		Assert.Equal("Player1", p.Field("UserNames/1", "Text.text"));
@@ -42,7 +34,7 @@ public class OnlineTests
 		var prefs = p.Do("tap WebSlots/1\nwait 2\nprefs -2");
 		Assert.Contains("-2 Cube Count = 3", prefs);
 		Assert.Contains("-2 Colors = [\"Red\",\"Blue\",\"Yellow\"]", prefs);
-		Assert.Equal(3, p.Do("dump tag:Cube").Split('\n').Count(l => l.Contains("[Cube]")));
+		Assert.Equal(3, p.Cubes().Length);
 	}
 
 	[Fact]

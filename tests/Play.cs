@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -47,11 +48,33 @@ sealed class Play : IDisposable
 		thread.Join();
 	}
 
+	/// <summary>The editor on a built-in tile, its tutorial skipped.</summary>
+	public static Play Editor(int tile = 2, params string[] options)
+	{
+		var p = new Play(null, options);
+		p.Do("wait 5\ntap MenuSlots/" + tile + "\nwait 1\ntap skipButton\nwait 3");
+		return p;
+	}
+
+	/// <summary>The dump lines of the cubes.</summary>
+	public string[] Cubes() => Do("dump tag:Cube").Split('\n').Where(l => l.Contains("[Cube]")).ToArray();
+
+	/// <summary>The three numbers that a dump line prints after a word such as "pos" or "scale".</summary>
+	public static float[] Numbers(string dump, string after) =>
+		Regex.Match(dump, Regex.Escape(after) + @" \(([-\d.]+), ([-\d.]+), ([-\d.]+)").Groups.Cast<Group>().Skip(1).Select(g => float.Parse(g.Value, CultureInfo.InvariantCulture)).ToArray();
+
+	/// <summary>The centre, in pixels, of where a dump line says the object shows.</summary>
+	public static UnityEngine.Vector3 ScreenCentre(string dump)
+	{
+		var r = Regex.Match(dump, @"screen \(x:([-\d]+), y:([-\d]+), w:(\d+), h:(\d+)\)").Groups.Cast<Group>().Skip(1).Select(g => float.Parse(g.Value, CultureInfo.InvariantCulture)).ToArray();
+		return new UnityEngine.Vector3(r[0] + r[2] / 2, r[1] + r[3] / 2, 0);
+	}
+
 	/// <summary>A data folder where slot 2 was opened, the tutorial skipped, the build saved to slot 8 and Menu tapped.</summary>
 	public static string Saved(params string[] options)
 	{
-		using var p = new Play(null, options);
-		p.Do("wait 5\ntap MenuSlots/2\nwait 1\ntap skipButton\nwait 3\ntap SaveButton\nwait 6\ntap MenuButton\nwait 1");
+		using var p = Editor(2, options);
+		p.Do("tap SaveButton\nwait 6\ntap MenuButton\nwait 1");
 		return p.Data;
 	}
 
