@@ -19,6 +19,10 @@ public class ParentalGateActivate : MonoBehaviour {
 
 	void  Start (){
 		onlyTwoFinger = true;
+		arm = GameObject.FindGameObjectWithTag("gateArmor");
+		con = (SendToContact) GameObject.FindGameObjectWithTag ("contact").GetComponent (typeof(SendToContact));
+		help = (helpcard) GameObject.FindGameObjectWithTag ("menuHelp").GetComponent (typeof(helpcard));
+		rev = (SendToReview) GameObject.FindGameObjectWithTag ("review").GetComponent (typeof(SendToReview));
 	}
 
 	/// <summary>
@@ -94,8 +98,12 @@ public class ParentalGateActivate : MonoBehaviour {
 			gat.SetActive(false);
 			if(uiDisabler != null) uiDisabler.enabled = false;
 			isTouchy = false;
-			// The link opens only after the gate and its blocker are hidden and touch handling is
-			// off.
+			((BoxCollider) arm.GetComponent(typeof(BoxCollider))).enabled=false;
+			help.isHep=true;
+			rev.isRev=true;
+			con.isCon=true;
+			// The link opens only after the gate and its blocker are hidden, touch handling is
+			// off and the menu answers again.
 			Application.OpenURL (bannerLink);
 		}
 	}

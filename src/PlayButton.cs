@@ -29,7 +29,7 @@ public class PlayButton : MonoBehaviour {
 		a = Random.Range(0.0f, 360.0f);
 		float x = origin.x + (r * Mathf.Cos(a));
 		float y = origin.y + (r * Mathf.Sin(a));
-		targetPos = new Vector3(x, y, 1);
+		targetPos = new Vector3(x, y, origin.z);
 	}
 
 	void  Update (){

@@ -186,9 +186,9 @@ public class EditorTests
 		Assert.NotEqual("(0.00, 0.00, 0.00)", p.Field("Build", "Transform.m_LocalRotation"));
 		p.Do("click 0.7 0.7\nframes 2");
 		Assert.Equal("False", p.Field("PlaybackMode", "PlaybackMode.playbackOn"));
-		var still = p.Do("wait 14\ndump PlayButton");
-		Assert.NotEqual(still, p.Do("wait 2\ndump PlayButton"));
-		Assert.Equal(still, p.Do("click 0.7 0.7\ndump PlayButton"));
+		var still = Play.ScreenCentre(p.Do("wait 14\ndump PlayButton"));
+		Assert.NotEqual(still, Play.ScreenCentre(p.Do("wait 2\ndump PlayButton")));
+		Assert.Equal(still, Play.ScreenCentre(p.Do("click 0.7 0.7\ndump PlayButton")));
 	}
 
 	[Fact]

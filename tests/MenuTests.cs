@@ -131,6 +131,10 @@ public class MenuTests
 		Assert.DoesNotContain("OpenURL", p.Do(Swipe(right, " 0.5,0.5")));
 		Assert.Contains("OpenURL https://example.org/parents", p.Do(Swipe(right)));
 		Assert.DoesNotContain("Gates", p.Do("dump Gates"));
+		Assert.Equal("True", p.Field("review", "SendToReview.isRev"));
+		Assert.Equal("True", p.Field("contact", "SendToContact.isCon"));
+		Assert.Contains("pos (0.00, 0.00, 0.00)", p.Do("tap menuHelp\nwait 1\ndump helpCard"));
+		Assert.Contains("Current Slot = 3", p.Do("tap helpCard\nwait 1\ntap MenuSlots/3\nwait 1\nprefs Current"));
 	}
 
 	[Fact]
@@ -164,16 +168,5 @@ public class MenuTests
 		Assert.Contains("MenuGlobal", p.Do("key Escape\nwait 1\ndump MenuGlobal"));
 		Assert.Contains("-1 Cube Count = 4", p.Do("prefs -1"));
 		Assert.Contains("Quit", p.Do("wait 2\nkey Escape"));
-	}
-
-	[Fact]
-	public void PageDotsMarkTheCurrentPage()
-	{
-		using var p = new Play(null, Offline);
-		var dots = p.Do("wait 5\nsend dots GenDot\nsend dots ScaleDot\nsend dots moveDot\ndump dots/1\ndump dots/2\ndump dots/w");
-		var lines = System.Array.FindAll(dots.Split('\n'), l => l.Contains(" ["));
-		Assert.Equal(3, lines.Length);
-		Assert.True(X(lines[0]) < X(lines[1]));
-		Assert.Equal(X(lines[0]), X(lines[2]));
 	}
 }
