@@ -102,8 +102,8 @@ public class ParentalGateActivate : MonoBehaviour {
 			help.isHep=true;
 			rev.isRev=true;
 			con.isCon=true;
-			// The link opens only after the gate and its blocker are hidden, touch handling is
-			// off and the menu answers again.
+			// The link opens only after the gate and its blocker are hidden and touch handling is
+			// off.
 			Application.OpenURL (bannerLink);
 		}
 	}
