@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using Boo.Lang.Runtime;
 using Boo.Lang;
 using UnityEngine.UI;
@@ -92,9 +93,9 @@ public class GenerateModelSet : MonoBehaviour
 							tmp = RuntimeServices.Coerce(tmp, typeof(string));
 						}
 						string[] splittedLine = ((string) tmp).Split(new char[]{' '});
-						posList.Add(new Vector3(Single.Parse(splittedLine[1]), Single.Parse(splittedLine[2]), Single.Parse(splittedLine[3])));
+						posList.Add(new Vector3(Single.Parse(splittedLine[1], CultureInfo.InvariantCulture), Single.Parse(splittedLine[2], CultureInfo.InvariantCulture), Single.Parse(splittedLine[3], CultureInfo.InvariantCulture)));
 						colorList.Add(splittedLine[4]);
-						stickerList.Add(new Vector3(Single.Parse(splittedLine[5]), Single.Parse(splittedLine[6]), Single.Parse(splittedLine[7])));
+						stickerList.Add(new Vector3(Single.Parse(splittedLine[5], CultureInfo.InvariantCulture), Single.Parse(splittedLine[6], CultureInfo.InvariantCulture), Single.Parse(splittedLine[7], CultureInfo.InvariantCulture)));
 					}
 					break;
 				case 2:
@@ -112,9 +113,9 @@ public class GenerateModelSet : MonoBehaviour
 							tmp2 = RuntimeServices.Coerce(tmp2, typeof(string));
 						}
 						string[] splittedLine2 = ((string) tmp2).Split(new char[]{' '});
-						posList.Add(new Vector3(Single.Parse(splittedLine2[1]), Single.Parse(splittedLine2[2]), Single.Parse(splittedLine2[3])));
+						posList.Add(new Vector3(Single.Parse(splittedLine2[1], CultureInfo.InvariantCulture), Single.Parse(splittedLine2[2], CultureInfo.InvariantCulture), Single.Parse(splittedLine2[3], CultureInfo.InvariantCulture)));
 						colorList.Add(splittedLine2[4]);
-						stickerList.Add(new Vector3(Single.Parse(splittedLine2[5]), Single.Parse(splittedLine2[6]), Single.Parse(splittedLine2[7])));
+						stickerList.Add(new Vector3(Single.Parse(splittedLine2[5], CultureInfo.InvariantCulture), Single.Parse(splittedLine2[6], CultureInfo.InvariantCulture), Single.Parse(splittedLine2[7], CultureInfo.InvariantCulture)));
 					}
 					break;
 				case 3:
@@ -132,9 +133,9 @@ public class GenerateModelSet : MonoBehaviour
 							tmp3 = RuntimeServices.Coerce(tmp3, typeof(string));
 						}
 						string[] splittedLine3 = ((string) tmp3).Split(new char[]{' '});
-						posList.Add(new Vector3(Single.Parse(splittedLine3[1]), Single.Parse(splittedLine3[2]), Single.Parse(splittedLine3[3])));
+						posList.Add(new Vector3(Single.Parse(splittedLine3[1], CultureInfo.InvariantCulture), Single.Parse(splittedLine3[2], CultureInfo.InvariantCulture), Single.Parse(splittedLine3[3], CultureInfo.InvariantCulture)));
 						colorList.Add(splittedLine3[4]);
-						stickerList.Add(new Vector3(Single.Parse(splittedLine3[5]), Single.Parse(splittedLine3[6]), Single.Parse(splittedLine3[7])));
+						stickerList.Add(new Vector3(Single.Parse(splittedLine3[5], CultureInfo.InvariantCulture), Single.Parse(splittedLine3[6], CultureInfo.InvariantCulture), Single.Parse(splittedLine3[7], CultureInfo.InvariantCulture)));
 					}
 					break;
 				case 4:
@@ -152,9 +153,9 @@ public class GenerateModelSet : MonoBehaviour
 							tmp4 = RuntimeServices.Coerce(tmp4, typeof(string));
 						}
 						string[] splittedLine4 = ((string) tmp4).Split(new char[]{' '});
-						posList.Add(new Vector3(Single.Parse(splittedLine4[1]), Single.Parse(splittedLine4[2]), Single.Parse(splittedLine4[3])));
+						posList.Add(new Vector3(Single.Parse(splittedLine4[1], CultureInfo.InvariantCulture), Single.Parse(splittedLine4[2], CultureInfo.InvariantCulture), Single.Parse(splittedLine4[3], CultureInfo.InvariantCulture)));
 						colorList.Add(splittedLine4[4]);
-						stickerList.Add(new Vector3(Single.Parse(splittedLine4[5]), Single.Parse(splittedLine4[6]), Single.Parse(splittedLine4[7])));
+						stickerList.Add(new Vector3(Single.Parse(splittedLine4[5], CultureInfo.InvariantCulture), Single.Parse(splittedLine4[6], CultureInfo.InvariantCulture), Single.Parse(splittedLine4[7], CultureInfo.InvariantCulture)));
 					}
 					break;
 				case 5:
@@ -172,9 +173,9 @@ public class GenerateModelSet : MonoBehaviour
 							tmp5 = RuntimeServices.Coerce(tmp5, typeof(string));
 						}
 						string[] splittedLine5 = ((string) tmp5).Split(new char[]{' '});
-						posList.Add(new Vector3(Single.Parse(splittedLine5[1]), Single.Parse(splittedLine5[2]), Single.Parse(splittedLine5[3])));
+						posList.Add(new Vector3(Single.Parse(splittedLine5[1], CultureInfo.InvariantCulture), Single.Parse(splittedLine5[2], CultureInfo.InvariantCulture), Single.Parse(splittedLine5[3], CultureInfo.InvariantCulture)));
 						colorList.Add(splittedLine5[4]);
-						stickerList.Add(new Vector3(Single.Parse(splittedLine5[5]), Single.Parse(splittedLine5[6]), Single.Parse(splittedLine5[7])));
+						stickerList.Add(new Vector3(Single.Parse(splittedLine5[5], CultureInfo.InvariantCulture), Single.Parse(splittedLine5[6], CultureInfo.InvariantCulture), Single.Parse(splittedLine5[7], CultureInfo.InvariantCulture)));
 					}
 					break;
 				case 6:
@@ -192,9 +193,9 @@ public class GenerateModelSet : MonoBehaviour
 							tmp6 = RuntimeServices.Coerce(tmp6, typeof(string));
 						}
 						string[] splittedLine6 = ((string) tmp6).Split(new char[]{' '});
-						posList.Add(new Vector3(Single.Parse(splittedLine6[1]), Single.Parse(splittedLine6[2]), Single.Parse(splittedLine6[3])));
+						posList.Add(new Vector3(Single.Parse(splittedLine6[1], CultureInfo.InvariantCulture), Single.Parse(splittedLine6[2], CultureInfo.InvariantCulture), Single.Parse(splittedLine6[3], CultureInfo.InvariantCulture)));
 						colorList.Add(splittedLine6[4]);
-						stickerList.Add(new Vector3(Single.Parse(splittedLine6[5]), Single.Parse(splittedLine6[6]), Single.Parse(splittedLine6[7])));
+						stickerList.Add(new Vector3(Single.Parse(splittedLine6[5], CultureInfo.InvariantCulture), Single.Parse(splittedLine6[6], CultureInfo.InvariantCulture), Single.Parse(splittedLine6[7], CultureInfo.InvariantCulture)));
 					}
 					break;
 			}

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using Boo.Lang;
 using UnityEngine.UI;
@@ -177,7 +178,7 @@ public class SaveGameToSlot : MonoBehaviour
 			stickerVec.z += 0.01f*(4*(4 - Mathf.Ceil(uvs2[0].y / 0.25f)) + Mathf.Ceil(uvs2[0].x / 0.25f));
 			// Keys are counted from 1 and held as int in the Hashtable, so the JSON output has
 			// keys "1", "2", and so on.
-			sceneBlockDetails[blockCount] = cubes[i].name + " " +cubes[i].transform.localPosition.x+" "+cubes[i].transform.localPosition.y+" "+cubes[i].transform.localPosition.z+" "+((ColorUVMap)cubes[i].GetComponent(typeof(ColorUVMap))).GetColor()+" "+stickerVec.x + " " + stickerVec.y + " " + stickerVec.z;
+			sceneBlockDetails[blockCount] = cubes[i].name + " " +cubes[i].transform.localPosition.x.ToString(CultureInfo.InvariantCulture)+" "+cubes[i].transform.localPosition.y.ToString(CultureInfo.InvariantCulture)+" "+cubes[i].transform.localPosition.z.ToString(CultureInfo.InvariantCulture)+" "+((ColorUVMap)cubes[i].GetComponent(typeof(ColorUVMap))).GetColor()+" "+stickerVec.x.ToString(CultureInfo.InvariantCulture) + " " + stickerVec.y.ToString(CultureInfo.InvariantCulture) + " " + stickerVec.z.ToString(CultureInfo.InvariantCulture);
 		}
 			
 		// final step

@@ -28,6 +28,7 @@ public class MenuTests
 			Assert.Contains(line, first);
 		using (var p = new Play(data, Offline)) second = p.Do("wait 5\nprefs");
 		Assert.Equal(first, second);
+		using (var p = new Play(null, Offline)) Assert.Contains("3 Stickers = 16.16,16.16,5.16;", p.Do("locale de-DE\nwait 5\nprefs 3"));
 	}
 
 	[Fact]

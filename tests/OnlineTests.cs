@@ -20,7 +20,7 @@ public class OnlineTests
 	public void SharedBuildsArePagedShowTheirPlayerAndOpenInTheEditor()
 	{
 		using var p = Play.Editor();
-		p.Do(string.Concat(Enumerable.Repeat("tap SaveButton\nwait 6\n", 7)) + "tap MenuButton\nwait 5\nsend TabBar TabSelect 2\nwait 2");
+		p.Do(string.Concat(Enumerable.Repeat("tap SaveButton\nwait 6\n", 6)) + "locale de-DE\ntap SaveButton\nwait 6\ntap MenuButton\nwait 5\nsend TabBar TabSelect 2\nwait 2");
 		Assert.Equal("1/2", p.Field("WebPageCounter", "Text.text"));
 		Assert.Equal("Player1", p.Field("UserNames/1", "Text.text"));
 		Assert.Equal("1, 1, 1, 1, 1, 1", p.Field("MenuGlobal", "ManageWebSavesMenu.spriteLoadList"));
@@ -34,7 +34,9 @@ public class OnlineTests
 		var prefs = p.Do("tap WebSlots/1\nwait 2\nprefs -2");
 		Assert.Contains("-2 Cube Count = 3", prefs);
 		Assert.Contains("-2 Colors = [\"Red\",\"Blue\",\"Yellow\"]", prefs);
+		Assert.Contains("-2 Stickers = 16.16,16.16,16.16;", prefs);
 		Assert.Equal(3, p.Cubes().Length);
+		Assert.Contains("-2 Stickers = 16.16,16.16,16.16;", p.Do("tap MenuButton\nwait 5\nsend TabBar TabSelect 2\nwait 2\ntap WebSlots/1\nwait 2\nprefs -2 Stickers"));
 	}
 
 	[Fact]
