@@ -90,8 +90,10 @@ public static class Program
 				Frames(1);
 				break;
 			case "touch": Touches(w); break;
+			case "key":
+				for (int i = 0, frames = w.Length > 2 ? int.Parse(w[2]) : 1; i < frames; i++) { Input.SetKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1], true)); Frames(1); }
+				break;
 			case "locale": CultureInfo.CurrentCulture = CultureInfo.GetCultureInfo(w[1]); break;
-			case "key": Input.SetKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1], true)); Frames(1); break;
 			case "send":
 				var arg = w.Length < 4 ? null : int.TryParse(w[3], out var n) ? n : (object)w[3];
 				var target = Named(w[1]);

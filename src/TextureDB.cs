@@ -32,7 +32,7 @@ public class TextureDB : MonoBehaviour {
 	
 	public virtual void Update (){
 		// Escape is ignored while either guard flag is set.
-		if(!isNoExit && !isNoExitSave && Input.GetKey(KeyCode.Escape)){
+		if(!isNoExit && !isNoExitSave && Input.GetKeyDown(KeyCode.Escape)){
 			if(Application.loadedLevelName == "Test"){
 				StartCoroutine_Auto(saveForBackExit());
 			} else {

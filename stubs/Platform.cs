@@ -48,7 +48,7 @@ namespace UnityEngine
 		static Vector3 mouse, lastMouse;
 		static bool[] buttons = new bool[3], lastButtons = new bool[3];
 		static Touch[] touchList = new Touch[0];
-		static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
+		static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>(), lastKeys = new HashSet<KeyCode>();
 
 		internal static void Reset()
 		{
@@ -57,11 +57,14 @@ namespace UnityEngine
 			lastButtons = new bool[3];
 			touchList = new Touch[0];
 			keys.Clear();
+			lastKeys.Clear();
 		}
 		internal static void EndFrame()
 		{
 			lastButtons = (bool[])buttons.Clone();
 			lastMouse = mouse;
+			lastKeys.Clear();
+			lastKeys.UnionWith(keys);
 			keys.Clear();
 		}
 
@@ -85,7 +88,7 @@ namespace UnityEngine
 		public static bool GetButtonDown(string name) => GetMouseButtonDown(name == "Fire2" ? 1 : 0);
 		public static bool GetButtonUp(string name) => GetMouseButtonUp(name == "Fire2" ? 1 : 0);
 		public static float GetAxis(string name) => name == "Mouse X" ? (mouse.x - lastMouse.x) * 0.1f : name == "Mouse Y" ? (mouse.y - lastMouse.y) * 0.1f : 0;
-		public static bool GetKey(KeyCode key) => keys.Contains(key);
+		public static bool GetKeyDown(KeyCode key) => keys.Contains(key) && !lastKeys.Contains(key);
 		public static int touchCount => touchList.Length;
 		public static Touch[] touches => (Touch[])touchList.Clone();
 		public static Touch GetTouch(int i) => touchList[i];

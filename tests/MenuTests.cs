@@ -166,7 +166,9 @@ public class MenuTests
 	{
 		using var p = new Play(Play.Saved(Offline), Offline);
 		p.Do("wait 5\nsend MenuGlobal ManageUiMenu.UpdateSlotLoc 1\nwait 1\ntap MenuSlots/8\nwait 2\ntap Cube\nwait 2");
-		Assert.Contains("MenuGlobal", p.Do("key Escape\nwait 1\ndump MenuGlobal"));
+		var back = p.Do("key Escape 5\nwait 1\ndump MenuGlobal");
+		Assert.Contains("MenuGlobal", back);
+		Assert.DoesNotContain("Quit", back);
 		Assert.Contains("-1 Cube Count = 4", p.Do("prefs -1"));
 		Assert.Contains("Quit", p.Do("wait 2\nkey Escape"));
 	}
