@@ -48,6 +48,7 @@ public class PlaybackMode : MonoBehaviour {
 	/// </summary>
 	public virtual void  HideCubes (){
 		index = 0;
+		isStopUnHide = false;
 		cubes = GameObject.FindGameObjectsWithTag("Cube");
 		cubeCount = cubes.Length;
 		
@@ -68,11 +69,12 @@ public class PlaybackMode : MonoBehaviour {
 		isStopUnHide = true;
 		foreach(GameObject go in cubes){
 			go.SetActive (true);
+			go.renderer.enabled = true;
 		}
 	}
 	
 	public virtual IEnumerator StartRotation (){
-		yRotation = build.transform.rotation.y;
+		yRotation = build.transform.eulerAngles.y;
 		// Range with ints excludes the upper bound, giving -1 or 0; 0 becomes 1, so direction is
 		// -1 or 1.
 		int rotateDir = Random.Range(-1,1);//speed value is always random but the possibilities are limited

@@ -179,7 +179,11 @@ public class EditorTests
 	public void PlaybackShowsTheCubesOneByOneWhileTheBuildSpinsUntilATap()
 	{
 		using var p = Open();
+		float Yaw() => Numbers("rot " + p.Field("Build", "Transform.m_LocalRotation"), "rot")[1];
+		p.Do("drag 0.9 0.5 0.7 0.5");
+		var turned = Yaw();
 		p.Do("tap PlaybackMode\nframes 3");
+		Assert.InRange(Yaw(), turned - 10, turned + 10);
 		Assert.DoesNotContain(p.Cubes(), c => c.Contains("screen"));
 		p.Do("wait 1");
 		Assert.All(p.Cubes(), c => Assert.Contains("screen", c));
@@ -189,6 +193,8 @@ public class EditorTests
 		var still = Play.ScreenCentre(p.Do("wait 14\ndump PlayButton"));
 		Assert.NotEqual(still, Play.ScreenCentre(p.Do("wait 2\ndump PlayButton")));
 		Assert.Equal(still, Play.ScreenCentre(p.Do("click 0.7 0.7\ndump PlayButton")));
+		p.Do("tap PlaybackMode\nframes 3\nkey Escape");
+		Assert.All(p.Cubes(), c => Assert.Contains("screen", c));
 	}
 
 	[Fact]
