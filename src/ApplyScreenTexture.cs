@@ -47,6 +47,8 @@ public class ApplyScreenTexture : MonoBehaviour
 			
 			SaveTextureToString( texture );
 			
+			Destroy( texture );
+			
 			grab = false;
 		}
 	}

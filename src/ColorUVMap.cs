@@ -467,8 +467,9 @@ public class ColorUVMap : MonoBehaviour
 	
 	public virtual IEnumerator Go ()
 	{
-		// t is never reset, so the Lerp factor speed * t grows with each frame and each call. The
+		// t starts at zero on each call, and the Lerp factor speed * t grows with each frame. The
 		// last step snaps to targetPos once within 0.05.
+		t = 0;
 		while(Vector3.Distance(build.transform.position, targetPos) > .05f)
 		{
 			print("running");

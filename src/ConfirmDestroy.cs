@@ -41,9 +41,8 @@ public class ConfirmDestroy : MonoBehaviour
 
 	public virtual IEnumerator StopExplosion()
 	{
-		// StopCoroutine with a fresh Explode() call matches no running instance, so a started
-		// explosion keeps its timers; the cube destruction below is what actually ends it.
-		StopCoroutine(Explode());
+		// The running explosion is stopped by name, so its timers cannot spawn a second build.
+		StopCoroutine("Explode");
 		GameObject[] cubes = GameObject.FindGameObjectsWithTag("Cube");
 		int i = 0;
 		GameObject[] tmp = cubes;
@@ -65,8 +64,8 @@ public class ConfirmDestroy : MonoBehaviour
 		origin = new Vector3(0f,-0.5f,(float)0);
 		Vector3 direction;
 		direction = default(Vector3);
-		Vector3 maxxyz = Vector3.zero;
-		Vector3 minxyz = Vector3.zero;
+		Vector3 maxxyz = Vector3.one * float.MinValue;
+		Vector3 minxyz = Vector3.one * float.MaxValue;
 		Vector3 understudy;
 		understudy = default(Vector3);
 		GameObject[] cubes = GameObject.FindGameObjectsWithTag("Cube");
@@ -74,8 +73,7 @@ public class ConfirmDestroy : MonoBehaviour
 		GameObject[] tmp = cubes;
 		for (; i < tmp.Length; i++)
 		{
-			// Bounds start at zero, so the box always contains the origin; cubes all at positive x
-			// still give a centre pulled toward zero.
+			// Bounds start from the extremes, so the box holds the cubes alone.
 			if (!(cubes[i].renderer.bounds.max.x <= maxxyz.x))
 			{
 				maxxyz.x = cubes[i].renderer.bounds.max.x;
@@ -144,7 +142,7 @@ public class ConfirmDestroy : MonoBehaviour
 			((MoveConfirm)confirm.GetComponent(typeof(MoveConfirm))).MoveOut();
 			if (!global.isDeleteOrUnlock)
 			{
-				StartCoroutine(Explode());
+				StartCoroutine("Explode");
 			}
 			else
 			{

@@ -56,9 +56,9 @@ public class GridBuildSelect : MonoBehaviour
 	public virtual IEnumerator OnTouch()
 	{
 		((RotatableGuiItem)loadIcon.GetComponent(typeof(RotatableGuiItem))).enabled = true;
-		yield return new WaitForSeconds(1.0f);
-		// Every slot in the grid is disabled so a second tap can't start another load.
+		// Every slot in the grid is disabled before the wait, so a second tap can't start another load.
 		DisableAllGridButtons();
+		yield return new WaitForSeconds(1.0f);
 		saveManager.LoadSlot(slot);
 		((MoveGrid)grid.GetComponent(typeof(MoveGrid))).MoveOutOfView();
 	}

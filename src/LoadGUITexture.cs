@@ -64,7 +64,8 @@ public class LoadGUITexture : MonoBehaviour
 		      textureOn = (Texture2D)Resources.Load(loadPath + "Menu_Icon_Big", typeof(Texture2D));
 		}
 
-		((GUITexture)GetComponent(typeof(GUITexture))).texture = textureOff;
+		if(tag != "LoadButton")
+			((GUITexture)GetComponent(typeof(GUITexture))).texture = textureOff;
 	}
 
 	public virtual void LoadHighDensityTextures()

@@ -17,7 +17,7 @@ public class MenuSlotModel3 : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Also opens slot 3; this tile and the MenuSlot2 tile load the same save.
+	/// Always opens slot 3, whatever tile this script sits on.
 	/// </summary>
 	public virtual void OnMouseUp()
 	{

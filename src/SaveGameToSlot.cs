@@ -406,6 +406,7 @@ public class SaveGameToSlot : MonoBehaviour
 		destTex.SetPixels(pix);
 		destTex.Apply();
 		byte[] bytes = destTex.EncodeToJPG(100);
+		Object.Destroy(destTex);
 		// Slot numbers for files start at 8, and the texture index is slot − 8. A current slot of
 		// 7 or less means the save goes to a new slot; otherwise it overwrites the current one.
 		if(PlayerPrefs.GetInt("Current Slot") <= 7)

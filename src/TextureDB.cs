@@ -69,8 +69,8 @@ public class TextureDB : MonoBehaviour {
 			TexList.Add(new Texture2D(Screen.width/3, Screen.height/3, TextureFormat.RGB24, false));
 		}
 		
-		TexList[TexList.Count-1].LoadImage(bytes);
-		fillCheck.Add(TexList.Count-1);
+		TexList[i].LoadImage(bytes);
+		fillCheck.Add(i);
 	}
 	
 	public virtual void SetNewSceneInfo (string info, int z){

@@ -52,9 +52,7 @@ public class helpMenuManager : MonoBehaviour {
 		changeBC.x = newX;
 		((BoxCollider) GetComponent(typeof(BoxCollider))).size = changeBC;
 
-		// The y size is derived from the collider's x size as already changed above, not from its
-		// original y.
-		float newY = (((BoxCollider) GetComponent(typeof(BoxCollider))).size.x)*localScale.y;
+		float newY = (((BoxCollider) GetComponent(typeof(BoxCollider))).size.y)*localScale.y;
 		Vector3 changeBCy = ((BoxCollider) GetComponent(typeof(BoxCollider))).size ;
 		changeBCy.y = newY;
 		((BoxCollider) GetComponent(typeof(BoxCollider))).size = changeBCy;
