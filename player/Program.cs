@@ -91,7 +91,8 @@ public static class Program
 				break;
 			case "touch": Touches(w); break;
 			case "key":
-				for (int i = 0, frames = w.Length > 2 ? int.Parse(w[2]) : 1; i < frames; i++) { Input.SetKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1], true)); Frames(1); }
+				var key = (KeyCode)Enum.Parse(typeof(KeyCode), w[1], true);
+				for (int i = 0, frames = w.Length > 2 ? int.Parse(w[2]) : 1; i < frames; i++) { Input.SetKey(key); Frames(1); }
 				break;
 			case "locale": CultureInfo.CurrentCulture = CultureInfo.GetCultureInfo(w[1]); break;
 			case "send":
