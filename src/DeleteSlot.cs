@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using Boo.Lang.Runtime;
-using UnityScript.Lang;
 
 [Serializable]
 public class DeleteSlot : MonoBehaviour
@@ -141,14 +139,14 @@ public class DeleteSlot : MonoBehaviour
 		if (isOk)
 		{
 			// Clearing the saved flag first means the loop below leaves this slot's collider off.
-			hold = RuntimeServices.op_Addition(transform.parent.name, "SlotSaved");
+			hold = transform.parent.name + "SlotSaved";
 			PlayerPrefsX.SetBool(hold, false);
 		}
 		((MenuSlotModel1)autoSave.GetComponent(typeof(MenuSlotModel1))).isDeActive = false;
 		int i = 0;
 		for (; i < sl.transform.childCount; i++)
 		{
-			hold = RuntimeServices.op_Addition(sl.transform.GetChild(i).name, "SlotSaved");
+			hold = sl.transform.GetChild(i).name + "SlotSaved";
 			// Only slots still marked saved get their colliders back; empty slots stay
 			// unclickable.
 			if (PlayerPrefsX.GetBool(hold))

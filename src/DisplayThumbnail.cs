@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using Boo.Lang.Runtime;
-using UnityScript.Lang;
 
 [Serializable]
 public class DisplayThumbnail : MonoBehaviour
@@ -33,11 +31,11 @@ public class DisplayThumbnail : MonoBehaviour
 	{
 		slot = saveLoad.GetCurrentSlot();
 		// Key is the slot number followed by " Grid Image", e.g. "3 Grid Image".
-		String base64ImageString = PlayerPrefs.GetString(RuntimeServices.op_Addition(slot, " Grid Image"));
+		String base64ImageString = PlayerPrefs.GetString(slot + " Grid Image");
 		// No stored image for the slot falls back to the New_Build resource.
 		if (base64ImageString == string.Empty)
 		{
-			print(RuntimeServices.op_Addition("Loading from Resources ", slot));
+			print("Loading from Resources " + slot);
 			tex.texture = (Texture2D)Resources.Load("New_Build", typeof(Texture2D));
 		}
 		else

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using Boo.Lang.Runtime;
-using Boo.Lang;
 using UnityEngine.UI;
 using UnityEngine;
 
@@ -82,15 +80,15 @@ public class GenerateModelSet : MonoBehaviour
 					Dictionary<string, object> dict = MiniJSON.Json.Deserialize(model1.text) as Dictionary<string, object>;
 					Dictionary<string, object> prop_data = dict["header"] as Dictionary<string, object>;
 					Dictionary<string, object> data = dict["details"] as Dictionary<string, object>;
-					size = RuntimeServices.UnboxSingle(prop_data["Camera Zoom"]);
-					maxSize = RuntimeServices.UnboxSingle(prop_data["Max Camera Zoom"]);
-					height = RuntimeServices.UnboxSingle(prop_data["Light Height"]);
+					size = Convert.ToSingle(prop_data["Camera Zoom"], CultureInfo.InvariantCulture);
+					maxSize = Convert.ToSingle(prop_data["Max Camera Zoom"], CultureInfo.InvariantCulture);
+					height = Convert.ToSingle(prop_data["Light Height"], CultureInfo.InvariantCulture);
 					for (int linenbr = 0; linenbr < data.Count; linenbr++)
 					{
 						object tmp = data[(linenbr + 1).ToString()];
 						if (tmp != null && !(tmp is string))
 						{
-							tmp = RuntimeServices.Coerce(tmp, typeof(string));
+							tmp = Convert.ToString(tmp, CultureInfo.InvariantCulture);
 						}
 						string[] splittedLine = ((string) tmp).Split(new char[]{' '});
 						posList.Add(new Vector3(Single.Parse(splittedLine[1], CultureInfo.InvariantCulture), Single.Parse(splittedLine[2], CultureInfo.InvariantCulture), Single.Parse(splittedLine[3], CultureInfo.InvariantCulture)));
@@ -102,15 +100,15 @@ public class GenerateModelSet : MonoBehaviour
 					Dictionary<string, object> dict2 = MiniJSON.Json.Deserialize(model2.text) as Dictionary<string, object>;
 					Dictionary<string, object> prop_data2 = dict2["header"] as Dictionary<string, object>;
 					Dictionary<string, object> data2 = dict2["details"] as Dictionary<string, object>;
-					size = RuntimeServices.UnboxSingle(prop_data2["Camera Zoom"]);
-					maxSize = RuntimeServices.UnboxSingle(prop_data2["Max Camera Zoom"]);
-					height = RuntimeServices.UnboxSingle(prop_data2["Light Height"]);
+					size = Convert.ToSingle(prop_data2["Camera Zoom"], CultureInfo.InvariantCulture);
+					maxSize = Convert.ToSingle(prop_data2["Max Camera Zoom"], CultureInfo.InvariantCulture);
+					height = Convert.ToSingle(prop_data2["Light Height"], CultureInfo.InvariantCulture);
 					for (int linenbr2 = 0; linenbr2 < data2.Count; linenbr2++)
 					{
 						object tmp2 = data2[(linenbr2 + 1).ToString()];
 						if (tmp2 != null && !(tmp2 is string))
 						{
-							tmp2 = RuntimeServices.Coerce(tmp2, typeof(string));
+							tmp2 = Convert.ToString(tmp2, CultureInfo.InvariantCulture);
 						}
 						string[] splittedLine2 = ((string) tmp2).Split(new char[]{' '});
 						posList.Add(new Vector3(Single.Parse(splittedLine2[1], CultureInfo.InvariantCulture), Single.Parse(splittedLine2[2], CultureInfo.InvariantCulture), Single.Parse(splittedLine2[3], CultureInfo.InvariantCulture)));
@@ -122,15 +120,15 @@ public class GenerateModelSet : MonoBehaviour
 					Dictionary<string, object> dict3 = MiniJSON.Json.Deserialize(model3.text) as Dictionary<string, object>;
 					Dictionary<string, object> prop_data3 = dict3["header"] as Dictionary<string, object>;
 					Dictionary<string, object> data3 = dict3["details"] as Dictionary<string, object>;
-					size = RuntimeServices.UnboxSingle(prop_data3["Camera Zoom"]);
-					maxSize = RuntimeServices.UnboxSingle(prop_data3["Max Camera Zoom"]);
-					height = RuntimeServices.UnboxSingle(prop_data3["Light Height"]);
+					size = Convert.ToSingle(prop_data3["Camera Zoom"], CultureInfo.InvariantCulture);
+					maxSize = Convert.ToSingle(prop_data3["Max Camera Zoom"], CultureInfo.InvariantCulture);
+					height = Convert.ToSingle(prop_data3["Light Height"], CultureInfo.InvariantCulture);
 					for (int linenbr3 = 0; linenbr3 < data3.Count; linenbr3++)
 					{
 						object tmp3 = data3[(linenbr3 + 1).ToString()];
 						if (tmp3 != null && !(tmp3 is string))
 						{
-							tmp3 = RuntimeServices.Coerce(tmp3, typeof(string));
+							tmp3 = Convert.ToString(tmp3, CultureInfo.InvariantCulture);
 						}
 						string[] splittedLine3 = ((string) tmp3).Split(new char[]{' '});
 						posList.Add(new Vector3(Single.Parse(splittedLine3[1], CultureInfo.InvariantCulture), Single.Parse(splittedLine3[2], CultureInfo.InvariantCulture), Single.Parse(splittedLine3[3], CultureInfo.InvariantCulture)));
@@ -142,15 +140,15 @@ public class GenerateModelSet : MonoBehaviour
 					Dictionary<string, object> dict4 = MiniJSON.Json.Deserialize(model4.text) as Dictionary<string, object>;
 					Dictionary<string, object> prop_data4 = dict4["header"] as Dictionary<string, object>;
 					Dictionary<string, object> data4 = dict4["details"] as Dictionary<string, object>;
-					size = RuntimeServices.UnboxSingle(prop_data4["Camera Zoom"]);
-					maxSize = RuntimeServices.UnboxSingle(prop_data4["Max Camera Zoom"]);
-					height = RuntimeServices.UnboxSingle(prop_data4["Light Height"]);
+					size = Convert.ToSingle(prop_data4["Camera Zoom"], CultureInfo.InvariantCulture);
+					maxSize = Convert.ToSingle(prop_data4["Max Camera Zoom"], CultureInfo.InvariantCulture);
+					height = Convert.ToSingle(prop_data4["Light Height"], CultureInfo.InvariantCulture);
 					for (int linenbr4 = 0; linenbr4 < data4.Count; linenbr4++)
 					{
 						object tmp4 = data4[(linenbr4 + 1).ToString()];
 						if (tmp4 != null && !(tmp4 is string))
 						{
-							tmp4 = RuntimeServices.Coerce(tmp4, typeof(string));
+							tmp4 = Convert.ToString(tmp4, CultureInfo.InvariantCulture);
 						}
 						string[] splittedLine4 = ((string) tmp4).Split(new char[]{' '});
 						posList.Add(new Vector3(Single.Parse(splittedLine4[1], CultureInfo.InvariantCulture), Single.Parse(splittedLine4[2], CultureInfo.InvariantCulture), Single.Parse(splittedLine4[3], CultureInfo.InvariantCulture)));
@@ -162,15 +160,15 @@ public class GenerateModelSet : MonoBehaviour
 					Dictionary<string, object> dict5 = MiniJSON.Json.Deserialize(model5.text) as Dictionary<string, object>;
 					Dictionary<string, object> prop_data5 = dict5["header"] as Dictionary<string, object>;
 					Dictionary<string, object> data5 = dict5["details"] as Dictionary<string, object>;
-					size = RuntimeServices.UnboxSingle(prop_data5["Camera Zoom"]);
-					maxSize = RuntimeServices.UnboxSingle(prop_data5["Max Camera Zoom"]);
-					height = RuntimeServices.UnboxSingle(prop_data5["Light Height"]);
+					size = Convert.ToSingle(prop_data5["Camera Zoom"], CultureInfo.InvariantCulture);
+					maxSize = Convert.ToSingle(prop_data5["Max Camera Zoom"], CultureInfo.InvariantCulture);
+					height = Convert.ToSingle(prop_data5["Light Height"], CultureInfo.InvariantCulture);
 					for (int linenbr5 = 0; linenbr5 < data5.Count; linenbr5++)
 					{
 						object tmp5 = data5[(linenbr5 + 1).ToString()];
 						if (tmp5 != null && !(tmp5 is string))
 						{
-							tmp5 = RuntimeServices.Coerce(tmp5, typeof(string));
+							tmp5 = Convert.ToString(tmp5, CultureInfo.InvariantCulture);
 						}
 						string[] splittedLine5 = ((string) tmp5).Split(new char[]{' '});
 						posList.Add(new Vector3(Single.Parse(splittedLine5[1], CultureInfo.InvariantCulture), Single.Parse(splittedLine5[2], CultureInfo.InvariantCulture), Single.Parse(splittedLine5[3], CultureInfo.InvariantCulture)));
@@ -182,15 +180,15 @@ public class GenerateModelSet : MonoBehaviour
 					Dictionary<string, object> dict6 = MiniJSON.Json.Deserialize(model6.text) as Dictionary<string, object>;
 					Dictionary<string, object> prop_data6 = dict6["header"] as Dictionary<string, object>;
 					Dictionary<string, object> data6 = dict6["details"] as Dictionary<string, object>;
-					size = RuntimeServices.UnboxSingle(prop_data6["Camera Zoom"]);
-					maxSize = RuntimeServices.UnboxSingle(prop_data6["Max Camera Zoom"]);
-					height = RuntimeServices.UnboxSingle(prop_data6["Light Height"]);
+					size = Convert.ToSingle(prop_data6["Camera Zoom"], CultureInfo.InvariantCulture);
+					maxSize = Convert.ToSingle(prop_data6["Max Camera Zoom"], CultureInfo.InvariantCulture);
+					height = Convert.ToSingle(prop_data6["Light Height"], CultureInfo.InvariantCulture);
 					for (int linenbr6 = 0; linenbr6 < data6.Count; linenbr6++)
 					{
 						object tmp6 = data6[(linenbr6 + 1).ToString()];
 						if (tmp6 != null && !(tmp6 is string))
 						{
-							tmp6 = RuntimeServices.Coerce(tmp6, typeof(string));
+							tmp6 = Convert.ToString(tmp6, CultureInfo.InvariantCulture);
 						}
 						string[] splittedLine6 = ((string) tmp6).Split(new char[]{' '});
 						posList.Add(new Vector3(Single.Parse(splittedLine6[1], CultureInfo.InvariantCulture), Single.Parse(splittedLine6[2], CultureInfo.InvariantCulture), Single.Parse(splittedLine6[3], CultureInfo.InvariantCulture)));
@@ -200,13 +198,13 @@ public class GenerateModelSet : MonoBehaviour
 					break;
 			}
 			cubeCount = posList.Count;
-			string savedPositions = RuntimeServices.op_Addition(currentSlot, " Colors");
-			string savedCubesPos = RuntimeServices.op_Addition(currentSlot, " Positions");
-			string savedStickers = RuntimeServices.op_Addition(currentSlot, " Stickers");
-			string savedCubesNum = RuntimeServices.op_Addition(currentSlot, " Cube Count");
-			string savedTutDone = RuntimeServices.op_Addition(currentSlot, "TutorialDone");
-			string savedTutCounter = RuntimeServices.op_Addition(currentSlot, "TutorialNo");
-			string savedData = RuntimeServices.op_Addition(currentSlot, "SlotSaved");
+			string savedPositions = currentSlot + " Colors";
+			string savedCubesPos = currentSlot + " Positions";
+			string savedStickers = currentSlot + " Stickers";
+			string savedCubesNum = currentSlot + " Cube Count";
+			string savedTutDone = currentSlot + "TutorialDone";
+			string savedTutCounter = currentSlot + "TutorialNo";
+			string savedData = currentSlot + "SlotSaved";
 			string[] arrayOfPositions = colorList.ToArray();
 			Vector3[] cubesPos = posList.ToArray();
 			Vector3[] cubesPoster = stickerList.ToArray();
@@ -217,11 +215,11 @@ public class GenerateModelSet : MonoBehaviour
 				PlayerPrefsX.SetVector3Array(savedStickers, cubesPoster);
 			}
 			PlayerPrefs.SetInt(savedCubesNum, cubeCount);
-			string camSize = RuntimeServices.op_Addition(currentSlot, " Camera Size");
+			string camSize = currentSlot + " Camera Size";
 			PlayerPrefs.SetFloat(camSize, size);
-			string maxCamSize = RuntimeServices.op_Addition(currentSlot, " Max Camera Size");
+			string maxCamSize = currentSlot + " Max Camera Size";
 			PlayerPrefs.SetFloat(maxCamSize, maxSize);
-			string camHeight = RuntimeServices.op_Addition(currentSlot, " Light Height");
+			string camHeight = currentSlot + " Light Height";
 			PlayerPrefs.SetFloat(camHeight, height);
 			PlayerPrefsX.SetBool(savedTutDone, false);
 			PlayerPrefs.SetInt(savedTutCounter, 0);

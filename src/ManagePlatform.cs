@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityScript.Lang;
 
 [Serializable]
 public class ManagePlatform : MonoBehaviour
@@ -64,7 +63,7 @@ public class ManagePlatform : MonoBehaviour
 		global = (GlobalVariables)GameObject.Find("GlobalVariables").GetComponent(typeof(GlobalVariables));
 		// Width is converted to float first so the division is not integer division; 1600x900
 		// gives about 1.778.
-		aspectRatio = UnityBuiltins.parseFloat(Screen.width) / Screen.height; //stores the aspect ratio of the screen
+		aspectRatio = (float)Screen.width / Screen.height; //stores the aspect ratio of the screen
 
 		if (is_WP8)
 		{
@@ -293,7 +292,7 @@ public class ManagePlatform : MonoBehaviour
 	{
 		int tempForSwitch = 0;
 		GameObject[] colorButtonList = GameObject.FindGameObjectsWithTag("ColorButton");
-		aspectRatio = UnityBuiltins.parseFloat(Screen.width) / Screen.height; //Calculate Aspect Ratio
+		aspectRatio = (float)Screen.width / Screen.height; //Calculate Aspect Ratio
 
 		if (Screen.width >= Screen.height)
 		{

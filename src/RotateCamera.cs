@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -51,7 +50,7 @@ public class RotateCamera : MonoBehaviour
 		// The orbit runs only while the right button is held and a target exists.
 		if ((bool)this.target && this.rightclicked == t) {
 			this.x += Input.GetAxis("Mouse X") * this.xSpeed * this.distance * 0.02f;
-			print((object)RuntimeServices.op_Addition("x is: ", (object)this.x));
+			print("x is: " + this.x);
 			Quaternion rotation = Quaternion.Euler(30, this.x, 0);
 			// The camera sits behind the target by distance plus 2, offset 0.5 sideways; its
 			// height is then forced to yPos.

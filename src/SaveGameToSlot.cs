@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
-using Boo.Lang;
 using UnityEngine.UI;
 
 [System.Serializable]

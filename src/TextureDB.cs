@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityScript.Lang;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -8,7 +7,7 @@ public class TextureDB : MonoBehaviour {
 	//Script holder
 	private SaveGameToSlot svS;
 	
-	private UnityScript.Lang.Array TexArr = new UnityScript.Lang.Array();
+	private ArrayList TexArr = new ArrayList();
 	private List<Texture2D> TexList = new List<Texture2D>();
 	private List<int> fillCheck = new List<int>();
 	[System.NonSerialized]
