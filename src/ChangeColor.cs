@@ -337,9 +337,4 @@ public class ChangeColor : MonoBehaviour
 			}
 		}
 	}
-
-	public virtual void Main()
-	{
-		
-	}
 }

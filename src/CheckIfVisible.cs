@@ -54,9 +54,4 @@ public class CheckIfVisible : MonoBehaviour
 		}
 		return true; //if no false had been returned the object must be visible in camera
 	}
-	
-	public virtual void Main()
-	{
-		
-	}
 }

@@ -608,9 +608,4 @@ public class ColorUVMap : MonoBehaviour
 		global.sideTouched = false;
 		StartCoroutine(DeleteCube());
 	}
-
-	public virtual void Main ()
-	{
-		
-	}
 }

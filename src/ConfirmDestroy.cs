@@ -148,8 +148,4 @@ public class ConfirmDestroy : MonoBehaviour
 			}
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -182,8 +182,4 @@ public class DeleteSlot : MonoBehaviour
 		rev.isReview = true;
 		con.isContact = true;
 	}
-
-	public virtual void Main()
-	{
-	}
 }

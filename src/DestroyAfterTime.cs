@@ -21,8 +21,4 @@ public class DestroyAfterTime : MonoBehaviour
 		yield return new WaitForSeconds(time);
 		UnityEngine.Object.Destroy(gameObject);
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -68,8 +68,4 @@ public class DisplayThumbnail : MonoBehaviour
 		tex.texture = newTexture;
 		((SaveButton)GetComponent(typeof(SaveButton))).SaveComplete();
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -162,8 +162,4 @@ public class DotManager : MonoBehaviour
 			whiteDot.transform.position = position;
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }

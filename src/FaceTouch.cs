@@ -79,8 +79,4 @@ public class FaceTouch : MonoBehaviour
 			}
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -145,8 +145,4 @@ public class FillBanner : MonoBehaviour
 			}
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }

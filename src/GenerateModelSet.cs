@@ -250,8 +250,4 @@ public class GenerateModelSet : MonoBehaviour
 			PlayerPrefs.Save();
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -155,8 +155,4 @@ public class GlobalVariables : MonoBehaviour
 		yield return new WaitForSeconds((float)1);
 		pm.enabled = true;
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -673,8 +673,4 @@ public class ManagePlatform : MonoBehaviour
 		position.y = (Icon.GetComponent<GUITexture>().guiTexture.GetScreenRect().yMin + 0.75f * confirm.GetComponent<GUITexture>().guiTexture.GetScreenRect().height) / Screen.height;
 		cancel.transform.position = position;
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -34,8 +34,4 @@ public class MoveToPosition : MonoBehaviour {
 
 	public virtual void  CheckIfGroundLevel (){
 	}
-
-	public virtual void  Main (){
-	}
-
 }

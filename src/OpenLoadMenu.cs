@@ -67,8 +67,4 @@ public class OpenLoadMenu : MonoBehaviour {
 			((GUITexture) child.gameObject.GetComponent(typeof(GUITexture))).enabled = true;
 		}
 	}
-
-	public virtual void  Main (){
-	}
-
 }

@@ -142,8 +142,4 @@ public class ParentalGateActivate : MonoBehaviour {
 		
 		if(uiDisabler != null) uiDisabler.enabled = false;
 	}
-
-	public virtual void  Main (){
-	}
-
 }

@@ -103,8 +103,4 @@ public class PinchZoom : MonoBehaviour {
             }
 		}
 	}
-
-	public virtual void  Main (){
-	}
-
 }

@@ -64,8 +64,4 @@ public class PlayButton : MonoBehaviour {
 			}
 		}
 	}
-
-	public virtual void  Main (){
-	}
-
 }

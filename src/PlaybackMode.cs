@@ -126,8 +126,4 @@ public class PlaybackMode : MonoBehaviour {
 			}
 		}
 	}
-
-	public virtual void  Main (){
-	}
-
 }

@@ -2,8 +2,4 @@ using UnityEngine;
 
 [System.Serializable]
 public class RemoveSplash : MonoBehaviour {
-
-	void  Main (){
-	}
-
 }

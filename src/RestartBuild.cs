@@ -94,8 +94,4 @@ public class RestartBuild : MonoBehaviour {
 
 		}
 	}
-
-	public virtual void  Main (){
-	}
-
 }

@@ -67,8 +67,4 @@ public class SaveButton : MonoBehaviour
 			StartCoroutine(SaveAndShowLoadingIcon());
 		}
 	}
-	
-	public virtual void  Main ()
-	{
-	}
 }
