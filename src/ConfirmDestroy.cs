@@ -42,34 +42,26 @@ public class ConfirmDestroy : MonoBehaviour
 		// The running explosion is stopped by name, so its timers cannot spawn a second build.
 		StopCoroutine("Explode");
 		GameObject[] cubes = GameObject.FindGameObjectsWithTag("Cube");
-		int i = 0;
-		GameObject[] tmp = cubes;
-		for (; i < tmp.Length; i++)
+		for (int i = 0; i < cubes.Length; i++)
 		{
-			UnityEngine.Object.Destroy(tmp[i]);
+			UnityEngine.Object.Destroy(cubes[i]);
 		}
 		// One short frame gap lets the destroyed cubes leave the scene before a new build is
 		// spawned.
 		yield return new WaitForSeconds(0.1f);
 		((RestartBuild)GameObject.FindGameObjectWithTag("NewButton").GetComponent(typeof(RestartBuild))).SpawnNew();
-		yield break;
 	}
 
 	public virtual IEnumerator Explode()
 	{
 		yield return new WaitForSeconds(0.25f);
-		Vector3 origin;
-		origin = new Vector3(0f,-0.5f,(float)0);
-		Vector3 direction;
-		direction = default(Vector3);
+		Vector3 origin = new Vector3(0f, -0.5f, 0f);
+		Vector3 direction = default(Vector3);
 		Vector3 maxxyz = Vector3.one * float.MinValue;
 		Vector3 minxyz = Vector3.one * float.MaxValue;
-		Vector3 understudy;
-		understudy = default(Vector3);
+		Vector3 understudy = default(Vector3);
 		GameObject[] cubes = GameObject.FindGameObjectsWithTag("Cube");
-		int i = 0;
-		GameObject[] tmp = cubes;
-		for (; i < tmp.Length; i++)
+		for (int i = 0; i < cubes.Length; i++)
 		{
 			// Bounds start from the extremes, so the box holds the cubes alone.
 			if (!(cubes[i].renderer.bounds.max.x <= maxxyz.x))
@@ -100,24 +92,22 @@ public class ConfirmDestroy : MonoBehaviour
 		// Example: max (2,3,1) and min (-2,0,-1) give centre (0,1.5,0).
 		origin = (maxxyz + minxyz) / 2f;
 		understudy = origin;
-		int n = 0;
-		GameObject[] movers = cubes;
-		for (; n < movers.Length; n++)
+		for (int n = 0; n < cubes.Length; n++)
 		{
-			direction = movers[n].transform.position - origin;
+			direction = cubes[n].transform.position - origin;
 			// A cube sitting exactly on the centre has no direction; the point is lowered by 0.5
 			// each time so it flies upward instead of normalizing a zero vector.
 			if (direction == Vector3.zero)
 			{
 				understudy.y = understudy.y - 0.5f;
-				direction = movers[n].transform.position - understudy;
+				direction = cubes[n].transform.position - understudy;
 			}
 			direction.Normalize();
-			((MoveAwayFromOrigin)movers[n].GetComponent(typeof(MoveAwayFromOrigin))).StartMoving(direction);
+			((MoveAwayFromOrigin)cubes[n].GetComponent(typeof(MoveAwayFromOrigin))).StartMoving(direction);
 		}
 		// One second for the cubes to fly before the fresh build appears and the window flags are
 		// released.
-		yield return new WaitForSeconds((float)1);
+		yield return new WaitForSeconds(1f);
 		((RestartBuild)GameObject.FindGameObjectWithTag("NewButton").GetComponent(typeof(RestartBuild))).SpawnNew();
 		global.noWindow = false;
 		global.noHelpWindow = false;
@@ -126,7 +116,6 @@ public class ConfirmDestroy : MonoBehaviour
 		global.noUnlockWindow = false;
 		global.isdeleting = false;
 		((LoadGUITexture)rb.GetComponent(typeof(LoadGUITexture))).SetTextureOff();
-		yield break;
 	}
 
 	public virtual void Update()

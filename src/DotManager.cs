@@ -43,17 +43,16 @@ public class DotManager : MonoBehaviour
 	public virtual void ScaleDot()
 	{
 		float startPoint;
-		startPoint = default(float);
 		float pageCount = numPage;
 		// World coordinates of the top-right screen corner, used as half-extents for a camera
 		// centred on the origin.
-		Vector3 screenRatio = Camera.main.ScreenToWorldPoint(new Vector3((float)Screen.width, (float)Screen.height, 0f));
+		Vector3 screenRatio = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, 0f));
 		float yHold;
 		Vector3 position;
 		int i = 0;
 		for (; i < transform.childCount; i++)
 		{
-			transform.GetChild(i).transform.localScale = new Vector3(0.1f * screenRatio.y,0.1f * screenRatio.y,(float)0);
+			transform.GetChild(i).transform.localScale = new Vector3(0.1f * screenRatio.y, 0.1f * screenRatio.y, 0f);
 			yHold = -(0.92f * screenRatio.y);
 			position = transform.GetChild(i).transform.position;
 			position.y = yHold;

@@ -6,7 +6,7 @@ public class FaceTouch : MonoBehaviour
 {
 	private Camera cam;
 	private ColorUVMap map;
-	private GlobalVariables @global;
+	private GlobalVariables global;
 
 	public virtual void Awake()
 	{
@@ -19,7 +19,7 @@ public class FaceTouch : MonoBehaviour
 	{
 		Debug.Log(Input.mousePosition.y / Screen.height);
 		Debug.Log(Input.mousePosition.x / Screen.width);
-		if (@global.tutorialOn) return;
+		if (global.tutorialOn) return;
 		if (((ManagePlatform) global.gameObject.GetComponent(typeof(ManagePlatform))).layout == 0)
 		{
 			if (Input.mousePosition.y / Screen.height >= 0.12f) {} else
@@ -42,13 +42,13 @@ public class FaceTouch : MonoBehaviour
 			if (Input.mousePosition.y / Screen.height <= 0.89f) {} else return;
 			if (Input.mousePosition.x / Screen.width <= 0.85f) {} else if (!PlayerPrefsX.GetBool("ColourBought")) {} else if (Input.mousePosition.y / Screen.height <= 0.29f) {} else if (Input.mousePosition.y / Screen.height >= 0.69f) {} else return;
 		}
-		@global.noDel = true;
-		@global.noPlay = true;
-		@global.noColSel = true;
-		@global.noHelp = true;
-		@global.noSave = true;
-		@global.noMenu = true;
-		@global.newCouter = @global.newCouter + 1;
+		global.noDel = true;
+		global.noPlay = true;
+		global.noColSel = true;
+		global.noHelp = true;
+		global.noSave = true;
+		global.noMenu = true;
+		global.newCouter = global.newCouter + 1;
 		RaycastHit hit = new RaycastHit();
 		if (Physics.Raycast(cam.ScreenPointToRay(Input.mousePosition), out hit) && Input.touchCount < 2)
 		{

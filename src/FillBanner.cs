@@ -131,8 +131,7 @@ public class FillBanner : MonoBehaviour
 							else
 							{
 								www.LoadImageIntoTexture(tex);
-								Sprite cSpr = new Sprite();
-								cSpr = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f));
+								Sprite cSpr = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f));
 								GameObject g = (GameObject) UnityEngine.Object.Instantiate(banner);
 								g.transform.SetParent(gameObject.transform);
 								((RectTransform)g.GetComponent(typeof(RectTransform))).localScale = Vector3.one;

@@ -57,9 +57,9 @@ public class GenerateModelSet : MonoBehaviour
 
 	public virtual void genModels()
 	{
-		float size = new float();
-		float maxSize = new float();
-		float height = new float();
+		float size = 0;
+		float maxSize = 0;
+		float height = 0;
 		for (int slotIdx = 0; slotIdx < 7; slotIdx++)
 		{
 			currentSlot = (slotIdx + 1);

@@ -74,9 +74,8 @@ public class GlobalVariables : MonoBehaviour
 		{
 			if (!isColoursBought)
 			{
-				int i = 0;
 				GameObject[] theColors = GameObject.FindGameObjectsWithTag("ColorButton");
-				for (int j = theColors.Length; i < j; i++)
+				for (int i = 0; i < theColors.Length; i++)
 				{
 					if (theColors[i].GetComponent(typeof(ChangeColor)) != null)
 					{
@@ -152,7 +151,7 @@ public class GlobalVariables : MonoBehaviour
 	{
 		rb.enabled = true;
 		hb.enabled = true;
-		yield return new WaitForSeconds((float)1);
+		yield return new WaitForSeconds(1f);
 		pm.enabled = true;
 	}
 }

@@ -26,7 +26,7 @@ public class RightClickZoom : MonoBehaviour
 	
 	public virtual void SetMaxSize(int pSize)
 	{
-		this.maxSize = (float)pSize;
+		this.maxSize = pSize;
 	}
 	
 	public virtual void Update()
@@ -46,12 +46,12 @@ public class RightClickZoom : MonoBehaviour
 			this.lastPosition = cp;
 			// Zooming starts only after more than one pixel of accumulated vertical travel, with
 			// at most one touch, and not while sideTouched is set.
-			if (!((double)this.mouseDistance <= 1) && Input.touchCount <= 1 && !this.global.sideTouched) {
+			if (!(this.mouseDistance <= 1) && Input.touchCount <= 1 && !this.global.sideTouched) {
 				Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 				// A drag that begins over any collider within 1000 units cancels the zoom until
 				// the button is pressed again.
 				if (!Physics.Raycast(ray, out this.hit, 1000f)) {
-					this.yDistance += 0f - Input.GetAxis("Mouse Y");
+					this.yDistance += -Input.GetAxis("Mouse Y");
 					// Moving the mouse up shrinks orthographicSize, which zooms in; the result
 					// stays between 2 and maxSize.
 					this.cam.orthographicSize = Mathf.Clamp(this.cam.orthographicSize + 0.7f * this.yDistance, 2f, this.maxSize);

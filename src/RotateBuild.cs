@@ -42,7 +42,7 @@ public class RotateBuild : MonoBehaviour
 	{
 		// Resyncs yRotation with the target's actual angle so the next drag continues from it and
 		// does not snap back.
-		this.yRotation = (this.target as Transform).eulerAngles.y;
+		this.yRotation = this.target.eulerAngles.y;
 	}
 	
 	public virtual void Update()
@@ -60,13 +60,13 @@ public class RotateBuild : MonoBehaviour
 			this.mouseDistance += Mathf.Abs(cp.x - this.lastPosition.x);
 			// Rotation needs more than one pixel of accumulated horizontal travel and is blocked
 			// while a tutorial runs or the side is touched.
-			if (!((double)this.mouseDistance <= 1) && Input.touchCount <= 1 && !this.global.sideTouched && !this.global.tutorialOn) {
+			if (!(this.mouseDistance <= 1) && Input.touchCount <= 1 && !this.global.sideTouched && !this.global.tutorialOn) {
 				Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 				if (!Physics.Raycast(ray, out this.hit, 1000f)) {
 					// At 30 xSpeed, a Mouse X of 1 turns the model by -(1*30*5*0.02) = -3 degrees;
 					// dragging right turns it the other way.
-					this.yRotation += 0f - 1 * Input.GetAxis("Mouse X") * this.xSpeed * this.distance * 0.02f;
-					(this.target as Transform).transform.localRotation = Quaternion.Euler(0, this.yRotation, 0);
+					this.yRotation += -Input.GetAxis("Mouse X") * this.xSpeed * this.distance * 0.02f;
+					this.target.localRotation = Quaternion.Euler(0, this.yRotation, 0);
 				} else {
 					this.trackMouse = false;
 				}

@@ -46,18 +46,17 @@ public class RotateCamera : MonoBehaviour
 	
 	public virtual void LateUpdate()
 	{
-		bool t = true;
 		// The orbit runs only while the right button is held and a target exists.
-		if ((bool)this.target && this.rightclicked == t) {
+		if (this.target && this.rightclicked) {
 			this.x += Input.GetAxis("Mouse X") * this.xSpeed * this.distance * 0.02f;
 			print("x is: " + this.x);
 			Quaternion rotation = Quaternion.Euler(30, this.x, 0);
 			// The camera sits behind the target by distance plus 2, offset 0.5 sideways; its
 			// height is then forced to yPos.
-			Vector3 position = ((Vector3)(rotation * new Vector3(0.5f, this.yPos, -2 - (float)this.distance)));
+			Vector3 position = rotation * new Vector3(0.5f, this.yPos, -2 - this.distance);
 			position.y = this.yPos;
-			this.transform.rotation = ((Quaternion)rotation);
-			this.transform.position = ((Vector3)position);
+			this.transform.rotation = rotation;
+			this.transform.position = position;
 		}
 	}
 }

@@ -22,9 +22,9 @@ public class RotateIndicator : MonoBehaviour
 	{
 		// The spinner turns only while its parent is active; it advances 2 degrees per frame, so
 		// its speed follows the frame rate.
-		if (((this.transform as Transform).parent as Transform).gameObject.activeSelf) {
+		if (this.transform.parent.gameObject.activeSelf) {
 			this.rot.z = this.rot.z + 2f;
-			((this.gameObject.GetComponent(typeof(RectTransform)) as RectTransform) as Transform).rotation = Quaternion.Euler(this.rot);
+			(this.gameObject.GetComponent(typeof(RectTransform)) as RectTransform).rotation = Quaternion.Euler(this.rot);
 		}
 	}
 }

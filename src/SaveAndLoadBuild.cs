@@ -148,12 +148,9 @@ public class SaveAndLoadBuild : MonoBehaviour
 		string posKey = currentSlot + " Positions";
 		string cubeCountKey = currentSlot + " Cube Count";
 		string stickerKey = currentSlot + " Stickers";
-		Vector3[] posArray = posList.ToArray();
-		posArray = PlayerPrefsX.GetVector3Array(posKey);
-		string[] colorArray = colorList.ToArray();
-		colorArray = PlayerPrefsX.GetStringArray(colorsKey);
-		Vector3[] stickerArray = stickerList.ToArray();
-		stickerArray = PlayerPrefsX.GetVector3Array(stickerKey);
+		Vector3[] posArray = PlayerPrefsX.GetVector3Array(posKey);
+		string[] colorArray = PlayerPrefsX.GetStringArray(colorsKey);
+		Vector3[] stickerArray = PlayerPrefsX.GetVector3Array(stickerKey);
 		cubeCount = PlayerPrefs.GetInt(cubeCountKey);
 		((RotateBuild)(global.GetComponent(typeof(RotateBuild)))).SetYRotation(0);
 		// An empty slot still gets one cube, and the colour selection is reset to red, so the
@@ -244,11 +241,9 @@ public class SaveAndLoadBuild : MonoBehaviour
 		GameObject light = GameObject.FindGameObjectWithTag("Light");
 		// The light height is always reset to 25; the saved value is not read here.
 		int lHeight = 25;
-		Vector3 temp;
-		GameObject obj = light;
-		temp = light.transform.position;
+		Vector3 temp = light.transform.position;
 		temp.y = lHeight;
-		obj.transform.position = temp;
+		light.transform.position = temp;
 	}
 	public virtual void LoadCameraZoom()
 	{
@@ -298,7 +293,6 @@ public class SaveAndLoadBuild : MonoBehaviour
 				// isSceneLoaded is not set.
 				StartCoroutine_Auto(LoadGame(1));
 				((Tutorial)(GetComponent(typeof(Tutorial)))).StartTutorial();
-				GameObject[] cubes = GameObject.FindGameObjectsWithTag("Cube");
 			}
 			if (tutorialNo == 2)
 			{
@@ -498,8 +492,7 @@ public class SaveAndLoadBuild : MonoBehaviour
 	}
 	public virtual void OnApplicationPause(bool pauseStatus)
 	{
-		bool num1 = true;
-		if (pauseStatus == num1)
+		if (pauseStatus)
 		{
 			snap.sanpTo();
 		}

@@ -81,10 +81,9 @@ public class SaveGameToSlot : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator printCubes ()
 	{
-		int t;
 		Quaternion z = blockParent.transform.localRotation;
 		// Only the y component of the rotation is zeroed before the cubes are collected.
-		z.y = t = 0;
+		z.y = 0;
 		blockParent.transform.localRotation = z;
 		yield return new WaitForSeconds(0.2f);
 		GameObject[] cubes = GameObject.FindGameObjectsWithTag("Cube");
@@ -315,11 +314,10 @@ public class SaveGameToSlot : MonoBehaviour
 			yield return null;
 		}
 		
-		int by;
 		Quaternion cr = blockParent.transform.rotation;
 		// The loop stops within 0.01 of zero, so y is set to exactly 0 here so that the bounds
 		// below are taken from the front-facing pose.
-		cr.y = by = 0;
+		cr.y = 0;
 		blockParent.transform.rotation = cr;
 		
 		// Both corners start at the origin, so the box always contains the origin even when every

@@ -44,7 +44,7 @@ public class saveSlotDeleter : MonoBehaviour {
 	/// seconds.
 	/// </summary>
 	public virtual IEnumerator  expander (){
-		((Image)uiDisable).enabled=true;
+		uiDisable.enabled=true;
 		for(int i=0;i<gameObject.transform.childCount;i++){
 			((Image)transform.GetChild(i).GetComponent(typeof(Image))).enabled = true;
 		}
@@ -83,7 +83,7 @@ public class saveSlotDeleter : MonoBehaviour {
 			}
 
 		}
-		((Image)uiDisable).enabled=false;
+		uiDisable.enabled=false;
 
 	}
 }

@@ -17,7 +17,7 @@ public class slotDeleteCancel : MonoBehaviour {
 	public virtual void  Update (){
 		// Once the parent has shrunk below 0.01, the button rearms for the next time the pop-up
 		// opens.
-		if( !(((Transform) transform.parent).transform.localScale.x >= 0.01f) ){
+		if( !(transform.parent.localScale.x >= 0.01f) ){
 			stepOne =false;
 		}
 	}
