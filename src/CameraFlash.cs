@@ -5,7 +5,7 @@ public class CameraFlash : MonoBehaviour
 {
 	public GameObject flashTex;
 	
-	private GUITexture trollImage;
+	private GUITexture flashImage;
 	
 	private float startAlpha;
 	
@@ -18,35 +18,35 @@ public class CameraFlash : MonoBehaviour
 		GameObject textureObj = Instantiate(flashTex, flashTex.transform.position, Quaternion.identity) as GameObject;
 		textureObj.name = "FlashTex";
 
-	    trollImage = textureObj.GetComponent(typeof(GUITexture)) as GUITexture;
-	    trollImage.enabled = false;
+	    flashImage = textureObj.GetComponent(typeof(GUITexture)) as GUITexture;
+	    flashImage.enabled = false;
 	    
 	    // The starting alpha is remembered so each flash begins at the same brightness.
-	    startAlpha = trollImage.color.a;
+	    startAlpha = flashImage.color.a;
     }
 	
 	public virtual IEnumerator  Flash (){
 		//take the texture and fade it out
-		trollImage.enabled = true;
+		flashImage.enabled = true;
 		
-		while (trollImage.color.a > 0){     
+		while (flashImage.color.a > 0){     
 			//alpha value of color on object will fade to zero over time (FlashTex)   
-			Color fadeColor = trollImage.color;
+			Color fadeColor = flashImage.color;
 			// Alpha falls by one per second, so a full-alpha flash lasts about one second.
-			fadeColor.a = trollImage.color.a - 1 * Time.deltaTime;
-			trollImage.color = fadeColor;
+			fadeColor.a = flashImage.color.a - 1 * Time.deltaTime;
+			flashImage.color = fadeColor;
 			
 			yield return null;
 			
 		}
 	
 		/* have to return the alpha value back up for the next go */		
-		Color resetColor = trollImage.color;
+		Color resetColor = flashImage.color;
 		// Alpha ends at or below zero, so it is restored here before hiding, ready for the next
 		// flash.
 		resetColor.a = startAlpha;
-		trollImage.color = resetColor;
+		flashImage.color = resetColor;
 		
-		trollImage.enabled = false;
+		flashImage.enabled = false;
 	}
 }

@@ -364,9 +364,9 @@ public class ColorUVMap : MonoBehaviour
 				foreach(GameObject glow in glows)
 					Destroy(glow);
 				
-				var cubess =  GameObject.FindGameObjectsWithTag("Cube");  
-				foreach(GameObject cubee in cubess)
-					cubee.transform.parent = build.transform;
+				var cubes =  GameObject.FindGameObjectsWithTag("Cube");  
+				foreach(GameObject cube in cubes)
+					cube.transform.parent = build.transform;
 				global.sideTouched = false;
 				ResetStickerUV(global.GetCurrentColor(), side);
 			}

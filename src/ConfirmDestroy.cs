@@ -59,7 +59,7 @@ public class ConfirmDestroy : MonoBehaviour
 		Vector3 direction = default(Vector3);
 		Vector3 maxxyz = Vector3.one * float.MinValue;
 		Vector3 minxyz = Vector3.one * float.MaxValue;
-		Vector3 understudy = default(Vector3);
+		Vector3 loweredOrigin = default(Vector3);
 		GameObject[] cubes = GameObject.FindGameObjectsWithTag("Cube");
 		for (int i = 0; i < cubes.Length; i++)
 		{
@@ -91,7 +91,7 @@ public class ConfirmDestroy : MonoBehaviour
 		}
 		// Example: max (2,3,1) and min (-2,0,-1) give centre (0,1.5,0).
 		origin = (maxxyz + minxyz) / 2f;
-		understudy = origin;
+		loweredOrigin = origin;
 		for (int n = 0; n < cubes.Length; n++)
 		{
 			direction = cubes[n].transform.position - origin;
@@ -99,8 +99,8 @@ public class ConfirmDestroy : MonoBehaviour
 			// each time so it flies upward instead of normalizing a zero vector.
 			if (direction == Vector3.zero)
 			{
-				understudy.y = understudy.y - 0.5f;
-				direction = cubes[n].transform.position - understudy;
+				loweredOrigin.y = loweredOrigin.y - 0.5f;
+				direction = cubes[n].transform.position - loweredOrigin;
 			}
 			direction.Normalize();
 			((MoveAwayFromOrigin)cubes[n].GetComponent(typeof(MoveAwayFromOrigin))).StartMoving(direction);

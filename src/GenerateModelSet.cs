@@ -198,21 +198,21 @@ public class GenerateModelSet : MonoBehaviour
 					break;
 			}
 			cubeCount = posList.Count;
-			string savedPositions = currentSlot + " Colors";
+			string savedColors = currentSlot + " Colors";
 			string savedCubesPos = currentSlot + " Positions";
 			string savedStickers = currentSlot + " Stickers";
 			string savedCubesNum = currentSlot + " Cube Count";
 			string savedTutDone = currentSlot + "TutorialDone";
 			string savedTutCounter = currentSlot + "TutorialNo";
 			string savedData = currentSlot + "SlotSaved";
-			string[] arrayOfPositions = colorList.ToArray();
+			string[] arrayOfColors = colorList.ToArray();
 			Vector3[] cubesPos = posList.ToArray();
-			Vector3[] cubesPoster = stickerList.ToArray();
+			Vector3[] cubesStickers = stickerList.ToArray();
 			if (cubeCount > 0)
 			{
 				PlayerPrefsX.SetVector3Array(savedCubesPos, cubesPos);
-				PlayerPrefsX.SetStringArray(savedPositions, arrayOfPositions);
-				PlayerPrefsX.SetVector3Array(savedStickers, cubesPoster);
+				PlayerPrefsX.SetStringArray(savedColors, arrayOfColors);
+				PlayerPrefsX.SetVector3Array(savedStickers, cubesStickers);
 			}
 			PlayerPrefs.SetInt(savedCubesNum, cubeCount);
 			string camSize = currentSlot + " Camera Size";

@@ -27,9 +27,9 @@ public class ManageUiMenu : MonoBehaviour
   private bool isNewPage = true;
 
 
-  private GameObject cr;
-  private GameObject cr1;
-  private GameObject cr2;
+  private GameObject review;
+  private GameObject contact;
+  private GameObject menuHelp;
   private GameObject autoSave;
 
   private float globalScaleFact;
@@ -101,9 +101,9 @@ public class ManageUiMenu : MonoBehaviour
     texs = GameObject.FindGameObjectWithTag("allTextures").GetComponent<TextureDB>();
     texs.isNoExit = false;// Allow for 9th image etc
 
-    cr = GameObject.FindGameObjectWithTag ("review");
-    cr1 = GameObject.FindGameObjectWithTag ("contact");
-    cr2 = GameObject.FindGameObjectWithTag ("menuHelp");
+    review = GameObject.FindGameObjectWithTag ("review");
+    contact = GameObject.FindGameObjectWithTag ("contact");
+    menuHelp = GameObject.FindGameObjectWithTag ("menuHelp");
     
     deleteDialog = GameObject.FindGameObjectWithTag ("deleteBox");
 
@@ -285,9 +285,9 @@ public class ManageUiMenu : MonoBehaviour
       ((MenuSlotModel1)autoSave.GetComponent(typeof(MenuSlotModel1))).isDeActive = false;
     }
 
-    cr.transform.localScale= new Vector3(0.1f, 0.1f*aspectRatio, 1);
-    cr1.transform.localScale= new Vector3(0.08f, 0.08f*aspectRatio, 1);
-    cr2.transform.localScale= new Vector3(0.08f, 0.08f*aspectRatio, 1);
+    review.transform.localScale= new Vector3(0.1f, 0.1f*aspectRatio, 1);
+    contact.transform.localScale= new Vector3(0.08f, 0.08f*aspectRatio, 1);
+    menuHelp.transform.localScale= new Vector3(0.08f, 0.08f*aspectRatio, 1);
   }
 
   public void  ScalePageUI (){
@@ -729,9 +729,9 @@ public class ManageUiMenu : MonoBehaviour
       }
     }
 
-    ((SendToReview)cr.GetComponent (typeof(SendToReview))).isReview = true;
-    ((SendToContact)cr1.GetComponent (typeof(SendToContact))).isContact = true;
-    ((helpcard)cr2.GetComponent (typeof(helpcard))).isHelp = true;
+    ((SendToReview)review.GetComponent (typeof(SendToReview))).isReview = true;
+    ((SendToContact)contact.GetComponent (typeof(SendToContact))).isContact = true;
+    ((helpcard)menuHelp.GetComponent (typeof(helpcard))).isHelp = true;
     tabMan.ActivateMenu ();
   }
 
@@ -864,9 +864,9 @@ public class ManageUiMenu : MonoBehaviour
 		// Thumbnails load only for indices above 7. Indices 1 to 7 are reserved for the fixed
 		// model sprites.
 		if (PlayerPrefs.GetInt ("UsedSlots") > 7) {
-			((SendToReview)cr.GetComponent (typeof(SendToReview))).isReview = false;
-			((SendToContact)cr1.GetComponent (typeof(SendToContact))).isContact = false;
-            ((helpcard)cr2.GetComponent(typeof(helpcard))).isHelp =  false;
+			((SendToReview)review.GetComponent (typeof(SendToReview))).isReview = false;
+			((SendToContact)contact.GetComponent (typeof(SendToContact))).isContact = false;
+            ((helpcard)menuHelp.GetComponent(typeof(helpcard))).isHelp =  false;
           
 		for (int i = 0; i < sl.transform.childCount; i++) {
 				slotSaved = sl.transform.GetChild (i).name + "SlotSaved";

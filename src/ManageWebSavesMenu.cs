@@ -77,7 +77,7 @@ public class ManageWebSavesMenu : MonoBehaviour {
 	public void ScaleUI() {
 		
 		StopCoroutine("RetriveSaves");
-		Vector3 Bounds = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, 0));
+		Vector3 worldExtents = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, 0));
 		
 		bool BreakNow=false;
 		int tempLow=lowInd;
@@ -99,30 +99,30 @@ public class ManageWebSavesMenu : MonoBehaviour {
 			while (BreakNow==false) {
 				if(GetComponent<ManageUiMenu>().layout==0){
 					sl.transform.GetChild(column).transform.localScale = new Vector3(1, 1, 1);
-					sl.transform.GetChild(column).transform.localScale = new Vector3(count*Bounds.x/(sl.transform.GetChild(column).renderer.bounds.size.x)
+					sl.transform.GetChild(column).transform.localScale = new Vector3(count*worldExtents.x/(sl.transform.GetChild(column).renderer.bounds.size.x)
 					                                                                 , sl.transform.GetChild(column).transform.localScale.x
 					                                                                 , 1);
 					sl.transform.GetChild(column).transform.localScale = new Vector3(sl.transform.GetChild(column).transform.localScale.x
 					                                                                 , sl.transform.GetChild(column).transform.localScale.x
 					                                                                 , 1);
 					
-					difference = ((1.7f)*Bounds.y - sl.transform.GetChild(column).renderer.bounds.size.y);
+					difference = ((1.7f)*worldExtents.y - sl.transform.GetChild(column).renderer.bounds.size.y);
 					
-					if (!(difference > 0.7f*((1.7f)*Bounds.y))) {
+					if (!(difference > 0.7f*((1.7f)*worldExtents.y))) {
 						BreakNow = true;
 					}
 				}else{
 					sl.transform.GetChild(column).transform.localScale = new Vector3(1, 1, 1);
 					sl.transform.GetChild(column).transform.localScale = new Vector3(1
-					                                                                 , count*Bounds.y/(sl.transform.GetChild(column).renderer.bounds.size.y)
+					                                                                 , count*worldExtents.y/(sl.transform.GetChild(column).renderer.bounds.size.y)
 					                                                                 , sl.transform.GetChild(column).transform.localScale.y);
 					sl.transform.GetChild(column).transform.localScale = new Vector3(sl.transform.GetChild(column).transform.localScale.y
 					                                                                 , sl.transform.GetChild(column).transform.localScale.y
 					                                                                 , sl.transform.GetChild(column).transform.localScale.z);
 
-					difference = ((1.2f)*Bounds.y - ((sl.transform.GetChild(column).renderer.bounds.size.y*3)+0.04f));
+					difference = ((1.2f)*worldExtents.y - ((sl.transform.GetChild(column).renderer.bounds.size.y*3)+0.04f));
 					
-					if (difference < 0.1f*Bounds.y) {
+					if (difference < 0.1f*worldExtents.y) {
 						BreakNow = true;
 					}
 				}
@@ -136,43 +136,43 @@ public class ManageWebSavesMenu : MonoBehaviour {
 			sl.transform.GetChild(column).transform.localScale = new Vector3(globalScaleFact
 			                                                                 ,globalScaleFact
 			                                                                 , 1);
-			usedX=sl.transform.GetChild(column).renderer.bounds.size.x*0.5f/Bounds.x+0.05f;
-			usedY = sl.transform.GetChild(column).renderer.bounds.size.y/Bounds.y  + 0.02f;
+			usedX=sl.transform.GetChild(column).renderer.bounds.size.x*0.5f/worldExtents.x+0.05f;
+			usedY = sl.transform.GetChild(column).renderer.bounds.size.y/worldExtents.y  + 0.02f;
 			
 			
 		}
 		float startpos=0;
-		float startposY=0;
-		float XorY=0;
-		float consYoffset=0;
+		float rowStartX=0;
+		float xStep=0;
+		float rowY=0;
 		float rowStep=0;
 		if(GetComponent<ManageUiMenu>().layout==0){
-			startpos=(-0.5f)*Bounds.x;
-			startposY=(-0.5f)*Bounds.x;
-			consYoffset=(0.3f)*Bounds.y;
-			XorY=(0.5f)*Bounds.x;
-			rowStep=(0.6f)*Bounds.y;
+			startpos=(-0.5f)*worldExtents.x;
+			rowStartX=(-0.5f)*worldExtents.x;
+			rowY=(0.3f)*worldExtents.y;
+			xStep=(0.5f)*worldExtents.x;
+			rowStep=(0.6f)*worldExtents.y;
 		}else{
-			startpos=-usedX*Bounds.x;
-			startposY=-usedX*Bounds.x;
-			consYoffset=usedY*Bounds.y;
-			XorY=2*usedX*Bounds.x;
-			rowStep=(usedY+0.02f)*Bounds.y;
+			startpos=-usedX*worldExtents.x;
+			rowStartX=-usedX*worldExtents.x;
+			rowY=usedY*worldExtents.y;
+			xStep=2*usedX*worldExtents.x;
+			rowStep=(usedY+0.02f)*worldExtents.y;
 		}
 		column=0;
 		for (; column < sl.transform.childCount; column++) {
 			int tempSetLowMap=((highInd-1)/GetComponent<ManageUiMenu>().noOfSlots);
 			int SlotOnScreenIndex=int.Parse(sl.transform.GetChild(column).name)-(tempSetLowMap)*GetComponent<ManageUiMenu>().noOfSlots;
             sl.transform.GetChild(column).transform.position=new Vector3(startpos,
-			                                                             consYoffset,
+			                                                             rowY,
 			                                                             sl.transform.GetChild(column).transform.position.z);
 
-			startpos += (XorY);
+			startpos += (xStep);
 			int LineBreaker=3;
 			if(GetComponent<ManageUiMenu>().layout!=0)LineBreaker=2;
 			if(SlotOnScreenIndex%LineBreaker==0){
-				startpos=startposY;
-				consYoffset -= rowStep;
+				startpos=rowStartX;
+				rowY -= rowStep;
 			}
 
             if(sl.transform.GetChild(column).name!="0"){
@@ -489,11 +489,11 @@ public class ManageWebSavesMenu : MonoBehaviour {
 					
 				} else {
 					Texture2D temp=new Texture2D(256,256,TextureFormat.RGB24,false);
-					string[] standin = w.text.Split("#"[0]);
-					WWW j=new WWW(standin[1]);
-					yield return j;
-					if(j.error!=null){
-						Debug.Log("2"+j.error);
+					string[] slotData = w.text.Split("#"[0]);
+					WWW imageQuery=new WWW(slotData[1]);
+					yield return imageQuery;
+					if(imageQuery.error!=null){
+						Debug.Log("2"+imageQuery.error);
 						for (int y=0; y<sl.transform.GetChild(loadInd).transform.childCount; y++) if(((SpriteRenderer)sl.transform.GetChild(loadInd).GetChild(y).GetComponent(typeof(SpriteRenderer))).sortingOrder==-1){
 							((SpriteRenderer)sl.transform.GetChild(loadInd).GetChild(y).GetComponent(typeof(SpriteRenderer))).sprite=loadingSpriteEr;
 							sl.transform.GetChild(loadInd).GetChild(y).localScale=new Vector3(1
@@ -507,7 +507,7 @@ public class ManageWebSavesMenu : MonoBehaviour {
 						}
 
 					} else {
-						j.LoadImageIntoTexture(temp);
+						imageQuery.LoadImageIntoTexture(temp);
 						Sprite spr=new Sprite();
 						spr=Sprite.Create(temp, new Rect(0,0, temp.width, temp.height), new Vector2(0.5f,0.5f));
 						for (int y=0; y<sl.transform.GetChild(loadInd).transform.childCount; y++) if(((SpriteRenderer)sl.transform.GetChild(loadInd).GetChild(y).GetComponent(typeof(SpriteRenderer))).sortingOrder==-1){
@@ -521,10 +521,10 @@ public class ManageWebSavesMenu : MonoBehaviour {
 							                                                                  0.86f*sl.transform.GetChild(loadInd).GetChild(y).localScale.x*sl.transform.GetChild(loadInd).renderer.bounds.size.y/sl.transform.GetChild(loadInd).GetChild(y).renderer.bounds.size.y,1);
 						}
 
-						sceneInfo.SetNewSceneInfo(standin[0],loadInd);
+						sceneInfo.SetNewSceneInfo(slotData[0],loadInd);
 						spriteLoadList[loadInd]=1;
 
-						((Text)userTextMaster.transform.FindChild(sl.transform.GetChild(loadInd).name).gameObject.GetComponent(typeof(Text))).text = standin[2];
+						((Text)userTextMaster.transform.FindChild(sl.transform.GetChild(loadInd).name).gameObject.GetComponent(typeof(Text))).text = slotData[2];
 
 						((BoxCollider)sl.transform.GetChild(loadInd).GetComponent(typeof(BoxCollider))).enabled=true;
 						Resources.UnloadUnusedAssets();

@@ -67,31 +67,31 @@ public class ParentalGateActivate : MonoBehaviour {
 	/// on a 1080 px high screen for the vertical gates.
 	/// </summary>
 	public virtual void  reDir (){
-		bool isModified = false;
+		bool isPassed = false;
 		switch(gateName){
 		case "0g":
 			if(finishPosition.y < startPosition.y && Mathf.Abs(startPosition.y - finishPosition.y) > 0.4f * Screen.height ){
-				isModified = true;
+				isPassed = true;
 			}
 			break;
 		case "1g":
 			if(finishPosition.x < startPosition.x && Mathf.Abs(startPosition.x - finishPosition.x) > 0.4f * Screen.width ){
-				isModified = true;
+				isPassed = true;
 			}
 			break;
 		case "2g":
 			if(finishPosition.x > startPosition.x && Mathf.Abs(startPosition.x - finishPosition.x) > 0.4f * Screen.width ){
-				isModified = true;
+				isPassed = true;
 			}
 			break;
 		case "3g":
 			if(finishPosition.y > startPosition.y && Mathf.Abs(startPosition.y - finishPosition.y) > 0.4f * Screen.height ){
-				isModified = true;
+				isPassed = true;
 			}
 			break;
 		}
 		
-		if(isModified){
+		if(isPassed){
 			for(int i = 0; i < gat.transform.childCount; i++){
 				gat.transform.GetChild(i).gameObject.SetActive(false);
 			}

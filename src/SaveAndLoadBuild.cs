@@ -446,7 +446,7 @@ public class SaveAndLoadBuild : MonoBehaviour
 	}
 	public virtual void saveToSlot()
 	{
-		bool num1 = true;
+		bool isFilled = true;
 		string saved = null;
 		// Slots 1 to 7 are never overwritten from here. Saving from them finds a gap from 8 up to
 		// UsedSlots, makes a new slot, or overwrites. A higher slot is saved in place.
@@ -457,12 +457,12 @@ public class SaveAndLoadBuild : MonoBehaviour
 				saved = i + "SlotSaved";
 				if (!PlayerPrefsX.GetBool(saved))
 				{
-					num1 = false;
+					isFilled = false;
 					emSl = i;
 					break;
 				}
 			}
-			if (num1)
+			if (isFilled)
 			{
 				if (PlayerPrefs.GetInt("UsedSlots") != PlayerPrefs.GetInt("MaxSlots"))
 				{
@@ -494,7 +494,7 @@ public class SaveAndLoadBuild : MonoBehaviour
 	{
 		if (pauseStatus)
 		{
-			snap.sanpTo();
+			snap.snapTo();
 		}
 	}
 }

@@ -10,7 +10,7 @@ public class SaveGameToSlot : MonoBehaviour
 {
 	private bool grabber;
 	private bool rotator;
-	private GameObject gy;
+	private GameObject snapshot;
 	private GameObject blockParent;
 	private Vector3 tarPos;
 	private float speed = 2f;
@@ -29,7 +29,7 @@ public class SaveGameToSlot : MonoBehaviour
 	public virtual void Start ()
 	{
 		blockParent = GameObject.FindGameObjectWithTag("Build");
-		gy = GameObject.FindGameObjectWithTag("test");
+		snapshot = GameObject.FindGameObjectWithTag("test");
 		saveTo = (SaveAndLoadBuild)(GameObject.Find("GlobalVariables").GetComponent(typeof(SaveAndLoadBuild)));
 		texs = (TextureDB)GameObject.FindGameObjectWithTag("allTextures").GetComponent("TextureDB");
 		global = (GlobalVariables)(GameObject.Find("GlobalVariables").GetComponent(typeof(GlobalVariables)));
@@ -308,9 +308,9 @@ public class SaveGameToSlot : MonoBehaviour
 		{
 			float t = (Time.time - startTime) / 0.1f;
 
-			Quaternion bg = blockParent.transform.rotation;
-			bg.y = Mathf.SmoothStep(storeRotation,0f,t);
-			blockParent.transform.rotation = bg;
+			Quaternion rotation = blockParent.transform.rotation;
+			rotation.y = Mathf.SmoothStep(storeRotation,0f,t);
+			blockParent.transform.rotation = rotation;
 			yield return null;
 		}
 		
@@ -369,7 +369,7 @@ public class SaveGameToSlot : MonoBehaviour
 		((Camera)GameObject.FindWithTag("MainCamera").GetComponent(typeof(Camera))).orthographicSize = temp;
 		bgCam.backgroundColor = new Color(0.19215687f, 0.3019608f, 0.4745098f, 1f);
 		rotator = false;
-		gy.GetComponent("GUITexture").guiTexture.texture = tex;
+		snapshot.GetComponent("GUITexture").guiTexture.texture = tex;
 		GameObject sButton = GameObject.FindGameObjectWithTag("SaveButton");
 		sButton.GetComponent("GUITexture").guiTexture.enabled = true;
 		GameObject nButton = GameObject.FindGameObjectWithTag("NewButton");
@@ -488,24 +488,24 @@ public class SaveGameToSlot : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator moveSnap ()
 	{
-		gy.GetComponent("GUITexture").guiTexture.enabled = true;
+		snapshot.GetComponent("GUITexture").guiTexture.enabled = true;
 		float off = 1.0f;
-		float totDist = Vector3.Distance(tarPos, gy.transform.position);
+		float totDist = Vector3.Distance(tarPos, snapshot.transform.position);
 		Vector3 resc = new Vector3(1f, 1f, 1f);
-		while(Vector3.Distance(tarPos, gy.transform.position) > 0.05f)
+		while(Vector3.Distance(tarPos, snapshot.transform.position) > 0.05f)
 		{
 			// The Lerp factor depends on frame time, so the snapshot slows down as it gets closer;
 			// the loop ends within 0.05 units of the target.
-			gy.transform.position = Vector3.Lerp(gy.transform.position, tarPos, speed*Time.deltaTime);
-			gy.transform.localScale = resc;
-			off = Vector3.Distance(tarPos, gy.transform.position)/totDist;
+			snapshot.transform.position = Vector3.Lerp(snapshot.transform.position, tarPos, speed*Time.deltaTime);
+			snapshot.transform.localScale = resc;
+			off = Vector3.Distance(tarPos, snapshot.transform.position)/totDist;
 			resc.x = off;
 			resc.y = off;
 			yield return null;
 		}
-		gy.transform.position = new Vector3(0.5f, 0.5f, 0);
-		gy.transform.localScale = new Vector3(1f, 1f, 1f);
-		gy.GetComponent("GUITexture").guiTexture.enabled = false;
+		snapshot.transform.position = new Vector3(0.5f, 0.5f, 0);
+		snapshot.transform.localScale = new Vector3(1f, 1f, 1f);
+		snapshot.GetComponent("GUITexture").guiTexture.enabled = false;
 		
 		GameObject mButton = GameObject.FindGameObjectWithTag("MenuButton");
 		Vector3 st = mButton.transform.localScale;

@@ -26,26 +26,26 @@ public class helpMenuManager : MonoBehaviour {
 		bg = GameObject.FindGameObjectWithTag ("MenuBg");
 		sl = GameObject.FindGameObjectWithTag ("MenuSlots");
 		arm = GameObject.FindGameObjectWithTag("armor");
-		Vector3 vartoporight = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width , Screen.height, 0 ) );
+		Vector3 worldExtents = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width , Screen.height, 0 ) );
 
 		Vector3 localScale= Vector3.one;
 		// Scales the card to the screen's width and 1.6 times the top half of its height, using
 		// the sprite's current bounds.
-		localScale.x = 1.0f*vartoporight.x / GetComponent("SpriteRenderer").renderer.bounds.size.x;
-		localScale.y = 1.6f*vartoporight.y/ GetComponent("SpriteRenderer").renderer.bounds.size.y;
+		localScale.x = 1.0f*worldExtents.x / GetComponent("SpriteRenderer").renderer.bounds.size.x;
+		localScale.y = 1.6f*worldExtents.y/ GetComponent("SpriteRenderer").renderer.bounds.size.y;
 		transform.localScale = localScale;
 
 		// Parks the card below the bottom edge, a further 0.6 of its own height down, so it starts
 		// hidden; this is the position moveDown returns to.
-		float temp = -vartoporight.y-0.6f*GetComponent("SpriteRenderer").renderer.bounds.size.y;
+		float temp = -worldExtents.y-0.6f*GetComponent("SpriteRenderer").renderer.bounds.size.y;
 		Vector3 newPos = transform.position;
 		newPos.y =temp;
 		transform.position = newPos;
 		startPos = transform.position;
 
 		// These values differ from the applied scale and are used only to size the box collider.
-		localScale.x = 2.0f*vartoporight.x / GetComponent("SpriteRenderer").renderer.bounds.size.x;
-		localScale.y = 2.0f*vartoporight.y/ GetComponent("SpriteRenderer").renderer.bounds.size.y;
+		localScale.x = 2.0f*worldExtents.x / GetComponent("SpriteRenderer").renderer.bounds.size.x;
+		localScale.y = 2.0f*worldExtents.y/ GetComponent("SpriteRenderer").renderer.bounds.size.y;
 
 		float newX = (((BoxCollider) GetComponent(typeof(BoxCollider))).size.x)* localScale.x;
 		Vector3 changeBC = ((BoxCollider) GetComponent(typeof(BoxCollider))).size ;

@@ -30,7 +30,7 @@ public class menuSelector : MonoBehaviour {
 			// The autosave and page choice must happen before the level load, which leaves this
 			// scene.
 			saveTo.saveToAutoSave();
-			sanpTo();
+			snapTo();
 			
 			Application.LoadLevel ("menu");
 		}
@@ -40,7 +40,7 @@ public class menuSelector : MonoBehaviour {
 	/// Works out which menu page of nine slots to show: the save count if nonzero, else the current
 	/// slot, else page 1 when the slot is -1. For example 9 gives page 1 and 10 gives page 2.
 	/// </summary>
-	public virtual void  sanpTo (){
+	public virtual void  snapTo (){
 
 		if (saveTo.saveCounter == 0)
 			if (PlayerPrefs.GetInt ("Current Slot") == -1)

@@ -8,7 +8,7 @@ public class renderTest : MonoBehaviour {
 	public virtual void  Start (){
 		c = (Camera) GameObject.FindGameObjectWithTag("renCam").GetComponent("Camera");
 
-		Texture2D tex = texurify(c);
+		Texture2D tex = texturify(c);
 	}
 
 	// Update is called once per frame
@@ -20,7 +20,7 @@ public class renderTest : MonoBehaviour {
 	/// The texture returned is a blank 500 by 500 image; the camera is only pointed at the active
 	/// render texture.
 	/// </summary>
-	public virtual Texture2D  texurify ( Camera cam  ){
+	public virtual Texture2D  texturify ( Camera cam  ){
 		var currentRT = RenderTexture.active;
 
 		cam.targetTexture = RenderTexture.active;
