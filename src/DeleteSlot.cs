@@ -66,7 +66,7 @@ public class DeleteSlot : MonoBehaviour
 		{
 			// t wraps at 2π, but sin(t*50) is not periodic at that wrap, so the angle can jump
 			// slightly once every 2π seconds.
-			t = (t + Time.deltaTime) % 6.2831855f;
+			t = (t + Time.deltaTime) % (2f * Mathf.PI);
 			// Wiggle swings ±4 degrees about z at 50 radians per second.
 			rotationHolder.z = Mathf.Sin(t * 50f) * 4f;
 			transform.parent.transform.rotation = Quaternion.Euler(rotationHolder);

@@ -185,7 +185,7 @@ public class ManageWebSavesMenu : MonoBehaviour {
                 pos2=Camera.main.WorldToScreenPoint(((SpriteRenderer)sl.transform.GetChild(column).gameObject.GetComponent(typeof(SpriteRenderer))).renderer.bounds.max);
                 pos2.z=0;
                 
-                ((RectTransform) userTextMaster.transform.FindChild(sl.transform.GetChild(column).name).GetComponent(typeof(RectTransform))).sizeDelta = new Vector2((float)(0.35f*(pos2.x-pos1.x)/Screen.width)*(1024),(float)(0.1f*(pos2.y-pos1.y)/Screen.height)*(768));
+                ((RectTransform) userTextMaster.transform.FindChild(sl.transform.GetChild(column).name).GetComponent(typeof(RectTransform))).sizeDelta = new Vector2((0.35f*(pos2.x-pos1.x)/Screen.width)*(1024),(0.1f*(pos2.y-pos1.y)/Screen.height)*(768));
 
                 userTextMaster.transform.FindChild(sl.transform.GetChild(column).name).transform.position=new Vector3(userTextMaster.transform.FindChild(sl.transform.GetChild(column).name).transform.position.x
                                                                                                                       ,userTextMaster.transform.FindChild(sl.transform.GetChild(column).name).transform.position.y-(0.35f*(pos2.y-pos1.y)),
@@ -287,9 +287,9 @@ public class ManageWebSavesMenu : MonoBehaviour {
             Debug.Log(webQuery.error);
             webQuery.Dispose();
         }else{
-			string[] connectionLinks = webQuery.text.Split("\n"[0]);
+			string[] connectionLinks = webQuery.text.Split('\n');
 			for (int i = 0; i < connectionLinks.Length; i++) {
-				string[] temp=connectionLinks[i].Split(","[0]);
+				string[] temp=connectionLinks[i].Split(',');
 				if(temp[0]=="Blox 3D Junior"){
 					PlayerPrefs.SetString("LinkToConnect",temp[1]);
 					break;
@@ -453,9 +453,9 @@ public class ManageWebSavesMenu : MonoBehaviour {
             Debug.Log(webQuery.error);
             webQuery.Dispose();
         }else{
-			string[] connectionLinks = webQuery.text.Split("\n"[0]);
+			string[] connectionLinks = webQuery.text.Split('\n');
 			for (int i = 0; i < connectionLinks.Length; i++) {
-				string[] temp=connectionLinks[i].Split(","[0]);
+				string[] temp=connectionLinks[i].Split(',');
 				if(temp[0]=="Blox 3D Junior"){
 					PlayerPrefs.SetString("LinkToConnect",temp[1]);
 					break;
@@ -489,7 +489,7 @@ public class ManageWebSavesMenu : MonoBehaviour {
 					
 				} else {
 					Texture2D temp=new Texture2D(256,256,TextureFormat.RGB24,false);
-					string[] slotData = w.text.Split("#"[0]);
+					string[] slotData = w.text.Split('#');
 					WWW imageQuery=new WWW(slotData[1]);
 					yield return imageQuery;
 					if(imageQuery.error!=null){
@@ -508,8 +508,7 @@ public class ManageWebSavesMenu : MonoBehaviour {
 
 					} else {
 						imageQuery.LoadImageIntoTexture(temp);
-						Sprite spr=new Sprite();
-						spr=Sprite.Create(temp, new Rect(0,0, temp.width, temp.height), new Vector2(0.5f,0.5f));
+						Sprite spr=Sprite.Create(temp, new Rect(0,0, temp.width, temp.height), new Vector2(0.5f,0.5f));
 						for (int y=0; y<sl.transform.GetChild(loadInd).transform.childCount; y++) if(((SpriteRenderer)sl.transform.GetChild(loadInd).GetChild(y).GetComponent(typeof(SpriteRenderer))).sortingOrder==-1){
 							((SpriteRenderer)sl.transform.GetChild(loadInd).GetChild(y).GetComponent(typeof(SpriteRenderer))).sprite=spr;
 							

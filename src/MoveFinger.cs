@@ -99,7 +99,7 @@ public class MoveFinger : MonoBehaviour
 
 		index++;
 
-		if (index < 6)
+		if (index < yPos.Count)
 		{
 			if (!stoppingTut)
 				StartCoroutine("MoveTo", yPos[index]);
