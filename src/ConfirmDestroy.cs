@@ -56,10 +56,8 @@ public class ConfirmDestroy : MonoBehaviour
 	{
 		yield return new WaitForSeconds(0.25f);
 		Vector3 origin = new Vector3(0f, -0.5f, 0f);
-		Vector3 direction = default(Vector3);
 		Vector3 maxxyz = Vector3.one * float.MinValue;
 		Vector3 minxyz = Vector3.one * float.MaxValue;
-		Vector3 loweredOrigin = default(Vector3);
 		GameObject[] cubes = GameObject.FindGameObjectsWithTag("Cube");
 		for (int i = 0; i < cubes.Length; i++)
 		{
@@ -91,10 +89,10 @@ public class ConfirmDestroy : MonoBehaviour
 		}
 		// Example: max (2,3,1) and min (-2,0,-1) give centre (0,1.5,0).
 		origin = (maxxyz + minxyz) / 2f;
-		loweredOrigin = origin;
+		Vector3 loweredOrigin = origin;
 		for (int n = 0; n < cubes.Length; n++)
 		{
-			direction = cubes[n].transform.position - origin;
+			Vector3 direction = cubes[n].transform.position - origin;
 			// A cube sitting exactly on the centre has no direction; the point is lowered by 0.5
 			// each time so it flies upward instead of normalizing a zero vector.
 			if (direction == Vector3.zero)
